@@ -1,5 +1,4 @@
 using UnityEngine;
-using SaveStates;
 
 /// <summary>
 /// Each item needs a UID, presumably for save tracking.

@@ -47,7 +47,7 @@ public class UiRadio : MonoBehaviour
 		Talk(24, null);
 	}
 
-	public void Talk(int index, TriggerRadioTalk callback)
+	public void Talk(int index, TriggerRadioTalk callback = null)
 	{
 		// A new talk cuts off the one still playing, which still fires that talk's callback so its
 		// rewards are not lost.
