@@ -69,6 +69,8 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();
+			Physics.Reset();
+			Debug.lines.Clear();
 		}
 
 		/// <summary>Runs one frame of the given length in seconds.</summary>

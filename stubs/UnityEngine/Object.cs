@@ -136,6 +136,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			return components.Where(c => !c.isDestroyed).OfType<T>().ToArray();
+		}
+
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
