@@ -8,8 +8,38 @@ public static class Scenes
 	{
 		switch (index)
 		{
+			case 0: MainMenuScene(); break;
+			case 20: ReportScene(); break;
+			case 16: break;
+			case 17: DelayedLoadScene(false); break;
+			case 24: DelayedLoadScene(true); break;
+			default: GameplayScene(index); break;
 		}
 	}
+
+	// ---- Menu and report scenes (0, 20, 16, 17, 24) ----
+
+	static void MainMenuScene()
+	{
+	}
+
+	static void ReportScene()
+	{
+	}
+
+	static void DelayedLoadScene(bool loadLastLevel)
+	{
+	}
+
+	// ---- Gameplay scenes: the player rig and the level ----
+
+	static void GameplayScene(int index)
+	{
+	}
+
+	// ---- The world's objects in the level: items, doors, drawers, quests, letters ----
+
+	// ---- Closet, tablet, triggers, radio, pages mode and cutscenes ----
 
 	// ---- Helpers shared by every scene ----
 
