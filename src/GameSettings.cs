@@ -49,6 +49,7 @@ public class GameSettings : MonoBehaviour
 		settingFpsCap30 = PlayerPrefs.GetInt("fpscapto30", 0) == 0 ? false : true;
 
 		QualitySettings.SetQualityLevel(settingGraphics);
+		AudioListener.volume = settingVolume;
 	}
 
 	public void SaveSettings()
@@ -63,6 +64,7 @@ public class GameSettings : MonoBehaviour
 
 		// Re-applied on save so a changed graphics setting takes effect immediately.
 		QualitySettings.SetQualityLevel(settingGraphics);
+		AudioListener.volume = settingVolume;
 
 		if(PlayerController.main)
 		{
