@@ -1,6 +1,7 @@
 // Stands in for Unity's UI and event system: graphics hold their values, and the pointer finds the UI rectangles under it.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -68,8 +69,30 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
+		public class SliderEvent
+		{
+			readonly List<UnityAction<float>> listeners = new List<UnityAction<float>>();
+			public void AddListener(UnityAction<float> call) { listeners.Add(call); }
+			public void Invoke(float value) { foreach (UnityAction<float> call in listeners.ToArray()) call(value); }
+		}
+
 		public float minValue, maxValue = 1;
-		public float value;
+		public SliderEvent onValueChanged = new SliderEvent();
+		float valueField;
+
+		/// <summary>Clamped to the slider's range; a new value calls the listeners, as moving the slider does.</summary>
+		public float value
+		{
+			get { return valueField; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == valueField)
+					return;
+				valueField = v;
+				onValueChanged.Invoke(v);
+			}
+		}
 	}
 
 	public class Toggle : Selectable
