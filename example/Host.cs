@@ -21,8 +21,10 @@ public static class Host
 		Application.persistentDataPath = Path.GetFullPath(dataFolder);
 		Engine.sceneContent = Scenes.Make;
 		Engine.LoadScene(0);
-		if (scene != 0)
-			Engine.LoadScene(scene);
+		if (scene == 0)
+			return;
+		Frame();
+		Engine.LoadScene(scene);
 	}
 
 	public static void Wait(float seconds) { Engine.Run(seconds, FramesPerSecond); }
