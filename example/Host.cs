@@ -51,13 +51,69 @@ public static class Host
 		throw new ArgumentException("No method " + method + " on " + objectName);
 	}
 
-	/// <summary>The screen of the game: the scene's build index and every active, non-empty text.</summary>
+	/// <summary>The screen of the game: the scene's build index, the player's place and sanity, and every active, non-empty text.</summary>
 	public static string Show()
 	{
 		var lines = new System.Collections.Generic.List<string> { "scene " + SceneManager.GetActiveScene().buildIndex };
+		if (PlayerController.main)
+		{
+			Vector3 p = PlayerController.main.transform.position;
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "player at {0:0.0} {1:0.0} {2:0.0}, sanity {3:0}", p.x, p.y, p.z, PlayerController.main.playerVitalsComponent.currentSanity));
+		}
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
 			if (t.enabled && !string.IsNullOrEmpty(t.text))
 				lines.Add(t.gameObject.name + ": " + t.text);
 		return string.Join(Environment.NewLine, lines);
+	}
+
+	/// <summary>A finger touches the screen where the player's camera sees the named object, and lifts a frame later.</summary>
+	public static void Tap(string objectName)
+	{
+		GameObject go = Find(objectName) ?? throw new ArgumentException("No active object named " + objectName);
+		if (!PlayerController.main)
+			throw new ArgumentException("No player to tap with");
+		Collider body = go.GetComponent<Collider>();
+		Vector3 target = body != null ? (body.bounds.min + body.bounds.max) / 2 : go.transform.position;
+		Vector3 view = PlayerController.main.cameraTransform.GetComponent<Camera>().WorldToViewportPoint(target);
+		if (view.z <= 0 || view.x < 0 || view.x > 1 || view.y < 0 || view.y > 1)
+			throw new ArgumentException(objectName + " is not in view");
+		Vector2 point = new Vector2(view.x * Screen.width, view.y * Screen.height);
+		Input.SetTouches(new Touch { fingerId = TapFinger, position = point, phase = TouchPhase.Began });
+		Frame();
+		Input.SetTouches(new Touch { fingerId = TapFinger, position = point, phase = TouchPhase.Ended });
+		Frame();
+		Input.SetTouches();
+	}
+
+	/// <summary>A finger on the joystick (left half of the screen) pushed by x and y of its radius for that long, then lifted.</summary>
+	public static void Walk(float x, float y, float seconds)
+	{
+		LeftJoystick joystick = PlayerMove.main ? PlayerMove.main.joystick : null;
+		Vector2 start = new Vector2(Screen.width / 6f, Screen.height / 4f);
+		Vector2 pushed = start + new Vector2(x, y) * (joystick ? joystick.radius : 100f);
+		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = start, phase = TouchPhase.Began });
+		Frame();
+		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = pushed, phase = TouchPhase.Moved });
+		Wait(seconds);
+		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = pushed, phase = TouchPhase.Ended });
+		Frame();
+		Input.SetTouches();
+	}
+
+	/// <summary>A finger on the right half of the screen dragged dx, dy pixels over a few frames, then lifted.</summary>
+	public static void Swipe(float dx, float dy)
+	{
+		const int steps = 5;
+		Vector2 start = new Vector2(Screen.width * 0.75f, Screen.height / 2f);
+		Input.SetTouches(new Touch { fingerId = LookFinger, position = start, phase = TouchPhase.Began });
+		Frame();
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetTouches(new Touch { fingerId = LookFinger, position = start + new Vector2(dx, dy) * i / steps, phase = TouchPhase.Moved });
+			Frame();
+		}
+		Input.SetTouches(new Touch { fingerId = LookFinger, position = start + new Vector2(dx, dy), phase = TouchPhase.Ended });
+		Frame();
+		Input.SetTouches();
 	}
 }

@@ -22,6 +22,9 @@ public static class Program
 					case "wait": Host.Wait(Number(words[1])); break;
 					case "press": Host.Press(words[1], words[2], words.Length > 3 ? words[3] : null); break;
 					case "show": Console.WriteLine(Host.Show()); break;
+					case "tap": Host.Tap(words[1]); break;
+					case "walk": Host.Walk(Number(words[1]), Number(words[2]), Number(words[3])); break;
+					case "swipe": Host.Swipe(Number(words[1]), Number(words[2])); break;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}
 			}

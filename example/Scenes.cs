@@ -33,8 +33,498 @@ public static class Scenes
 
 	// ---- Gameplay scenes: the player rig and the level ----
 
+	static readonly string[] levelNames =
+	{
+		"", "Courtyard", "Great Hall", "Cellar", "Library", "Garden", "Caves", "Attic", "Chapel", "Vault", "",
+		"Dream", "Crypt", "", "Ending", "Gatehouse", "", "", "Boathouse", "Old Mill", "", "Orchard", "Church", "Quarry"
+	};
+
+	/// <summary>Scene 10 (continue) holds the rig and the level's managers; every other gameplay index adds the room.</summary>
 	static void GameplayScene(int index)
 	{
+		PlayerRig(index);
+		LevelManagers(index);
+		if (index == 10)
+			return;
+		Level(index);
+	}
+
+	public static AudioSource Source(string name, Transform parent, AudioClip clip = null, float volume = 1f)
+	{
+		AudioSource s = Make<AudioSource>(name, parent);
+		s.clip = clip;
+		s.volume = volume;
+		return s;
+	}
+
+	static Transform Place(string name, Transform parent, float x, float y, float z, float yaw = 0)
+	{
+		Transform t = Obj(name, parent).transform;
+		t.localPosition = new Vector3(x, y, z);
+		t.localEulerAngles = new Vector3(0, yaw, 0);
+		return t;
+	}
+
+	/// <summary>The player rig: one root, kept across loads by the first PlayerController; a later copy destroys itself.</summary>
+	static void PlayerRig(int index)
+	{
+		Transform rig = Obj("PlayerRig").transform;
+
+		GameObject player = Obj("Player", rig, tag: "Player");
+		player.transform.position = new Vector3(0, 1, 0);
+		// The plain capsule comes first, so GetComponent<CapsuleCollider>() finds it rather than the controller.
+		player.AddComponent<CapsuleCollider>();
+		player.AddComponent<CharacterController>();
+		player.AddComponent<AudioSource>();
+		PlayerController controller = player.AddComponent<PlayerController>();
+		PlayerMove move = player.AddComponent<PlayerMove>();
+		PlayerLook look = player.AddComponent<PlayerLook>();
+		PlayerCombat combat = player.AddComponent<PlayerCombat>();
+		PlayerVitals vitals = player.AddComponent<PlayerVitals>();
+		controller.playerMoveComponent = move;
+		controller.playerLookComponent = look;
+		controller.playerCombatComponent = combat;
+		controller.playerVitalsComponent = vitals;
+		controller.audioSourceSanityDrain = Source("SanityDrainAudio", player.transform, Clip("sanity_drain", 4), 0);
+		controller.playerAvatar = Obj("PlayerAvatar", player.transform, false);
+		move.audioSourceFootstep = Source("FootstepAudio", player.transform);
+		move.soundFootsteps = new[] { Clip("footstep_1", 0.3f), Clip("footstep_2", 0.3f), Clip("footstep_3", 0.3f) };
+		move.soundJump = new[] { Clip("jump", 0.4f) };
+
+		Transform pivot = Place("CameraPivot", player.transform, 0, 0.7f, 0);
+		look.rotateTransX = player.transform;
+		look.rotateTransY = pivot;
+		GameObject cam = Obj("PlayerCamera", pivot);
+		cam.transform.localPosition = Vector3.zero;
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
+		cam.AddComponent<FlareLayer>();
+		CameraClip clip = cam.AddComponent<CameraClip>();
+		clip.clipColour = Color.black;
+		CameraRenderPostProcess post = cam.AddComponent<CameraRenderPostProcess>();
+		post.horrorMaterial = Mat("HorrorPostProcess");
+		post.dreamMaterial = Mat("DreamPostProcess");
+		controller.cameraTransform = cam.transform;
+
+		Transform sway = Obj("HudSway", cam.transform).transform;
+		sway.gameObject.AddComponent<HudWeaponSway>();
+		GameObject hud = Obj("HudWeapon", sway);
+		hud.AddComponent<HudWeapon>().anim = hud.AddComponent<Animator>();
+		combat.hudWeaponTablet = Obj("HudTablet", hud.transform, false);
+		controller.hudWeaponController = HudItems(cam.transform);
+
+		controller.transitionDoor = TransitionDoorObject("TransitionDoor", rig, -50, false).gameObject;
+		controller.transitionDoorDouble = TransitionDoorObject("TransitionDoorDouble", rig, -60, true).gameObject;
+		TransitionAttic attic = Make<TransitionAttic>("TransitionAttic", rig, false);
+		attic.transform.position = new Vector3(0, -70, 0);
+		attic.cameraTransform = Make<Camera>("TransitionCamera", attic.transform).transform;
+		attic.door = Make<Animation>("AtticDoor", attic.transform);
+		attic.sourceToPlay = attic.gameObject.AddComponent<AudioSource>();
+		attic.sourceToPlay.clip = Clip("attic_open", 1.5f);
+		controller.transitionAtticDoor = attic.gameObject;
+
+		Make<SaveState>("SaveState", rig);
+		Inventory inventory = Make<Inventory>("Inventory", rig);
+		inventory.items = new Item[8];
+		inventory.itemManifest = new Item[0];
+		Make<InputController>("InputController", rig);
+		AudioController audio = Make<AudioController>("AudioController", rig);
+		audio.channelUi = Source("ChannelUi", audio.transform);
+		audio.channelMusic = Source("ChannelMusic", audio.transform, Clip("music_ambient", 60));
+		audio.pagesEndingSound = Clip("pages_ending", 4);
+		audio.musicClip_Tense1 = Clip("music_tense_1", 60);
+		audio.musicClip_Tense2 = Clip("music_tense_2", 60);
+		audio.musicClip_Tense3 = Clip("music_tense_3", 60);
+
+		move.joystick = RigUi(rig, index);
+		Make<UnityEngine.EventSystems.EventSystem>("EventSystem", rig);
+	}
+
+	static TransitionDoor TransitionDoorObject(string name, Transform rig, float y, bool isDouble)
+	{
+		TransitionDoor t = Make<TransitionDoor>(name, rig, false);
+		t.transform.position = new Vector3(0, y, 0);
+		t.cameraTransform = Make<Camera>("TransitionCamera", t.transform).transform;
+		t.door = Place(isDouble ? "DoorLeft" : "Door", t.transform, isDouble ? -0.6f : 0, 0, 2);
+		if (isDouble)
+			t.doorSecondary = Place("DoorRight", t.transform, 0.6f, 0, 2);
+		t.sourceToPlay = t.gameObject.AddComponent<AudioSource>();
+		t.sourceToPlay.clip = Clip("door_creak", 1.5f);
+		return t;
+	}
+
+	/// <summary>The seven held items, inactive until used; those with a power-up spawn it from a template.</summary>
+	static HudWeaponController HudItems(Transform cam)
+	{
+		HudWeaponController c = Make<HudWeaponController>("HudItems", cam);
+		c.useItemSaniT = HudItem<HudUseItem>("UseItemSaniT", c.transform, null);
+		c.useItemSaniT.flashSanityDisplayOnEnd = true;
+		HudUseItemEffigy effigy = HudItem<HudUseItemEffigy>("UseItemEffigy", c.transform, PowerupTemplate<PowerupEffigy>("PowerupEffigy", Item.UseItemType.Effigy));
+		effigy.snapFx = Make<ParticleSystem>("SnapFx", effigy.transform);
+		c.useItemEffigy = effigy;
+		PowerupSecurityScanner scanner = PowerupTemplate<PowerupSecurityScanner>("PowerupSecurityScanner", Item.UseItemType.SecurityScan);
+		scanner.soundUsageClick = Clip("scanner_click", 0.1f);
+		c.useItemSecurityScanner = HudItem<HudUseItemSecurityScanner>("UseItemSecurityScanner", c.transform, scanner);
+		c.useItemAdrenaline = HudItem<HudUseItem>("UseItemAdrenaline", c.transform, PowerupTemplate<PowerupAdrenaline>("PowerupAdrenaline", Item.UseItemType.Adrenaline));
+		c.useItemSanityProtect = HudItem<HudUseItem>("UseItemSanityProtect", c.transform, PowerupTemplate<PowerupSanityProtect>("PowerupSanityProtect", Item.UseItemType.Protector));
+		c.useItemNoiseMaker = HudItem<HudUseItem>("UseItemNoiseMaker", c.transform, null);
+		PowerupMotionTracker tracker = PowerupTemplate<PowerupMotionTracker>("PowerupMotionTracker", Item.UseItemType.MotionTracker);
+		tracker.soundUsageClick = Clip("tracker_click", 0.1f);
+		c.useItemMotionTracker = HudItem<HudUseItem>("UseItemMotionTracker", c.transform, tracker);
+		return c;
+	}
+
+	static T HudItem<T>(string name, Transform parent, Powerup powerup) where T : HudUseItem, new()
+	{
+		T item = Make<T>(name, parent, false);
+		item.camAttach = Obj("CamAttach", item.transform).transform;
+		item.camAttach.localEulerAngles = new Vector3(20, 0, 0);
+		item.playSound = Clip(name + "_sound", 1);
+		item.spawnPowerup = powerup != null ? powerup.transform : null;
+		return item;
+	}
+
+	static T PowerupTemplate<T>(string name, Item.UseItemType type) where T : Powerup, new()
+	{
+		GameObject go = Obj(name, tag: "Powerup");
+		T p = go.AddComponent<T>();
+		p.type = type;
+		Engine.MakePrefab(go);
+		return p;
+	}
+
+	/// <summary>The rig's canvas: UiController and every panel its scripts use. Returns the joystick.</summary>
+	static LeftJoystick RigUi(Transform rig, int index)
+	{
+		GameObject canvas = UiObj("UI", rig, true, 960, 540, 1920, 1080);
+		UiController ui = canvas.AddComponent<UiController>();
+		Transform c = canvas.transform;
+		ui.useMoveTutorial = index == 13;
+
+		ui.uiControls = UiObj("Controls", c);
+		LeftJoystick joystick = UiObj("Joystick", ui.uiControls.transform, true, 320, 320, 400, 400).AddComponent<LeftJoystick>();
+		ui.uiJoystickLeft = joystick.gameObject;
+		ui.uiButtonInventory = MakeButton("ButtonInventory", ui.uiControls.transform, true, 1820, 980, 120, 120);
+		ui.uiInventoryToggle = ui.uiButtonInventory.gameObject;
+		ui.uiButtonSecurity = MakeButton("ButtonSecurity", ui.uiControls.transform, false, 1820, 840, 120, 120);
+		ui.uiButtonSecurityTabletButton = ui.uiButtonSecurity.gameObject;
+		MakeButton("ButtonSettings", ui.uiControls.transform, true, 100, 980, 120, 120);
+		ui.uiButtonInventoryBase = ui.uiButtonInventory.image.sprite = Art("button_inventory");
+		ui.uiButtonInventoryToggled = Art("button_inventory_toggled");
+		ui.uiButtonSecurityBase = ui.uiButtonSecurity.image.sprite = Art("button_security");
+		ui.uiButtonSecurityToggled = Art("button_security_toggled");
+
+		ui.uiClosetLeaveButton = MakeButton("ClosetLeaveButton", c, false, 960, 150, 300, 120).gameObject;
+		ui.uiButtonSecurityCloset = MakeButton("ButtonSecurityCloset", ui.uiClosetLeaveButton.transform, true, 1820, 840, 120, 120);
+
+		ui.uiVitals = VitalsUi(c);
+		ui.uiGameplayElements = new[] { ui.uiVitals.gameObject };
+		ui.uiKeyPrompt = Label("KeyPrompt", c, "", false);
+		ui.uiGenericPrompt = Label("GenericPrompt", c, "", false);
+		ui.uiInventoryPrompt = Label("InventoryPrompt", c, "", false);
+		ui.uiTutorialText = Label("TutorialText", c, "", false);
+		ui.uiTutorialSecurity = Tutorial("TutorialSecurity", c, "The tablet shows the house's cameras.");
+		ui.uiTutorialWailer = Tutorial("TutorialWailer", c, "Don't look at it for long.");
+		ui.uiTutorialStorageBox = Tutorial("TutorialStorageBox", c, "Keep what you don't carry in the storage box.");
+		ui.uiTutorialInventory = Tutorial("TutorialInventory", c, "Open the inventory to use your items.");
+		ui.uiTutorialCamera = Tutorial("TutorialCamera", c, "Swipe to look around.");
+		ui.uiLoading = Label("Loading", c, "LOADING...", false).gameObject;
+		ui.debugText = Label("DebugText", c);
+		ui.debugText2 = Label("DebugText2", c);
+
+		ui.soundClick = Clip("ui_click", 0.1f);
+		ui.soundInventory = Clip("ui_inventory", 0.3f);
+		ui.soundSecurity = Clip("ui_security", 0.3f);
+		ui.soundReadScrapbook = Clip("ui_scrapbook", 0.5f);
+		ui.soundStorageOpen = Clip("storage_open", 0.5f);
+		ui.soundStorageClose = Clip("storage_close", 0.5f);
+		ui.soundStorageSwapItem = Clip("storage_swap", 0.3f);
+		ui.soundStoragePageSwap = Clip("storage_page", 0.2f);
+
+		InventoryUi(ui, c);
+		ui.uiScrapbook = ScrapbookUi(ui, c);
+		ui.uiRadio = RadioUi(c);
+		ui.uiSettings = SettingsUi(c);
+		ui.uiSecurityTablet = SecurityTabletUi(c);
+		ui.uiDoorCode = DoorCodeUi(c);
+
+		ui.transitions = Make<UiTransition>("Transition", c);
+		ui.transitions.transitionImage = Picture("TransitionImage", ui.transitions.transform, false, 960, 540, 1920, 1080);
+		ui.transitions.transitionImage.color = Color.black;
+		ui.transitions.useIntroFade = true;
+		ui.uiNowEntering = UiObj("NowEntering", c, false).AddComponent<UiEntering>();
+		ui.uiNowEntering.text1 = Label("EnteringText1", ui.uiNowEntering.transform, "NOW ENTERING");
+		ui.uiNowEntering.text2 = Label("EnteringText2", ui.uiNowEntering.transform);
+		return joystick;
+	}
+
+	static GameObject Tutorial(string name, Transform parent, string text)
+	{
+		GameObject panel = Picture(name, parent, false, 960, 540, 1920, 1080).gameObject;
+		Label(name + "Text", panel.transform, text);
+		MakeButton(name + "Close", panel.transform, true, 960, 200, 300, 120);
+		return panel;
+	}
+
+	static UiVitals VitalsUi(Transform parent)
+	{
+		UiVitals v = UiObj("Vitals", parent).AddComponent<UiVitals>();
+		Transform t = v.transform;
+		v.uiSanityAmount = Label("SanityAmount", t, "SANITY: 100%");
+		v.uiSanityUpdated = Picture("SanityUpdated", t);
+		v.uiSanityUpdated.color = new Color(0.5f, 1, 0.5f, 0);
+		v.uiFortuneAmount = Label("FortuneAmount", t, "FORTUNE: $0");
+		v.uiFortuneOffset = Label("FortuneOffset", t);
+		v.uiFortuneUpdated = Picture("FortuneUpdated", t);
+		v.timerEffigy = UiObj("TimerEffigy", t, false);
+		v.textEffigy = Label("EffigyTime", v.timerEffigy.transform);
+		v.timerSecurityScan = UiObj("TimerSecurityScan", t, false);
+		v.textSecurityScan = Label("SecurityScanTime", v.timerSecurityScan.transform);
+		v.timerAdrenaline = UiObj("TimerAdrenaline", t, false);
+		v.textAdrenaline = Label("AdrenalineTime", v.timerAdrenaline.transform);
+		v.timerProtector = UiObj("TimerProtector", t, false);
+		v.textProtector = Label("ProtectorTime", v.timerProtector.transform);
+		v.timerMotionTracker = UiObj("TimerMotionTracker", t, false);
+		v.textMotionTracker = Label("MotionTrackerTime", v.timerMotionTracker.transform);
+		v.textTimerVault = Label("VaultTimer", t, "", false);
+		v.uiPagesMode = UiObj("PagesMode", t, false);
+		v.uiPagesModeTime = Label("PagesTime", v.uiPagesMode.transform, "00:00");
+		v.uiPagesModePagesCollected = Label("PagesCollected", v.uiPagesMode.transform, "PAGES: 0/8");
+		return v;
+	}
+
+	static void InventoryUi(UiController ui, Transform parent)
+	{
+		ui.uiInventoryBackground = Picture("InventoryPanel", parent, false, 960, 540, 1920, 1080);
+		ui.uiInventoryPanel = ui.uiInventoryBackground.gameObject;
+		Transform p = ui.uiInventoryPanel.transform;
+		ui.uiBackgroundInventory = ui.uiInventoryBackground.sprite = Art("inventory_background");
+		ui.uiBackgroundStorageBox = Art("storage_background");
+		ui.inventoryNoItem = Art("no_item");
+		ui.uiInventoryHeader = Label("InventoryHeader", p, "INVENTORY");
+		ui.inventoryImages = new Image[8];
+		ui.inventorySelectionImages = new Image[8];
+		for (int i = 0; i < 8; i++)
+		{
+			ui.inventoryImages[i] = MakeButton("InventorySlot" + i, p, true, 300 + 200 * (i % 4), 700 - 200 * (i / 4), 160, 160).image;
+			ui.inventorySelectionImages[i] = Picture("InventorySelection" + i, p, true, 300 + 200 * (i % 4), 700 - 200 * (i / 4), 170, 170);
+			ui.inventorySelectionImages[i].enabled = false;
+		}
+		ui.uiInventoryItemTitle = Label("ItemTitle", p);
+		ui.uiInventoryItemDescription = Label("ItemDescription", p);
+		ui.uiInventoryButtonUse = MakeButton("ButtonUse", p, false, 1300, 300, 240, 100).gameObject;
+		ui.uiInventoryButtonDrop = MakeButton("ButtonDrop", p, false, 1600, 300, 240, 100).gameObject;
+		ui.uiScrapbookButton = MakeButton("ButtonScrapbook", p, true, 1600, 900, 200, 100).gameObject;
+		ui.uiStorageBoxPanel = UiObj("StorageBoxPanel", p, false);
+		Transform s = ui.uiStorageBoxPanel.transform;
+		ui.storageBoxImages = new Image[4];
+		ui.storageBoxSelectionImages = new Image[4];
+		for (int i = 0; i < 4; i++)
+		{
+			ui.storageBoxImages[i] = MakeButton("StorageSlot" + i, s, true, 1200 + 180 * i, 600, 160, 160).image;
+			ui.storageBoxSelectionImages[i] = Picture("StorageSelection" + i, s, true, 1200 + 180 * i, 600, 170, 170);
+			ui.storageBoxSelectionImages[i].enabled = false;
+		}
+		ui.storageBoxPageDisplay = Label("StoragePage", s, "PAGE 1/8");
+		MakeButton("StorageNextPage", s, true, 1800, 400, 120, 100);
+		MakeButton("StoragePreviousPage", s, true, 1100, 400, 120, 100);
+	}
+
+	static UiScrapbook ScrapbookUi(UiController ui, Transform parent)
+	{
+		UiScrapbook book = UiObj("Scrapbook", parent).AddComponent<UiScrapbook>();
+		ui.uiScrapbookPanel = Picture("ScrapbookPanel", book.transform, false, 960, 540, 1920, 1080).gameObject;
+		book.locationTitleText = Label("ScrapbookTitle", ui.uiScrapbookPanel.transform);
+		book.scrapbookPages = new UiScrapbook.ScrapbookPage[8];
+		for (int p = 0; p < 8; p++)
+		{
+			var page = new UiScrapbook.ScrapbookPage { description = "Page " + (p + 1), pagePanel = UiObj("ScrapbookPage" + p, ui.uiScrapbookPanel.transform, false), pageObjects = new GameObject[10] };
+			for (int i = 0; i < 10; i++)
+				page.pageObjects[i] = Picture("ScrapbookPage" + p + "Entry" + i, page.pagePanel.transform, false, 400 + 120 * i, 540, 100, 100).gameObject;
+			book.scrapbookPages[p] = page;
+		}
+		MakeButton("ScrapbookClose", ui.uiScrapbookPanel.transform, true, 1800, 980, 120, 120);
+		book.uiScrapbookNewEntry = Picture("ScrapbookNewEntry", book.transform, false, 960, 900, 400, 100).gameObject;
+		book.uiLetterPanel = Picture("LetterPanel", book.transform, false, 960, 540, 1920, 1080).gameObject;
+		book.uiLetterImage = Picture("LetterImage", book.uiLetterPanel.transform, true, 960, 540, 800, 1000);
+		book.newScrapbookEntrySound = Clip("scrapbook_new_entry", 1);
+		return book;
+	}
+
+	/// <summary>The radio with talks 0 to 24, each of two lines with their clips.</summary>
+	static UiRadio RadioUi(Transform parent)
+	{
+		UiRadio radio = UiObj("Radio", parent).AddComponent<UiRadio>();
+		radio.textDialogueDisplay = Label("RadioText", radio.transform, "", false);
+		radio.textShadow = Picture("RadioTextShadow", radio.transform, false).gameObject;
+		radio.radioActivateClip = Clip("radio_on", 0.5f);
+		radio.radioDeactivateClip = Clip("radio_off", 0.5f);
+		radio.radioSource = Source("RadioSource", radio.transform, null, 0);
+		radio.radioTalkSource = Source("RadioTalkSource", radio.transform);
+		radio.chunks = new UiRadio.DialogueChunk[25];
+		for (int i = 0; i < radio.chunks.Length; i++)
+			radio.chunks[i] = new UiRadio.DialogueChunk
+			{
+				description = "Talk " + i,
+				dialogues = new[] { "Radio " + i + ": first line.", "Radio " + i + ": second line." },
+				dialogueSound = new[] { Clip("radio_" + i + "_1", 2), Clip("radio_" + i + "_2", 3) },
+				delayBetweenTalks = 0.5f,
+				startDelay = 0.5f,
+				endDelay = 0.5f
+			};
+		return radio;
+	}
+
+	static UiSettings SettingsUi(Transform parent)
+	{
+		UiSettings s = UiObj("Settings", parent).AddComponent<UiSettings>();
+		s.uiSettingsPanel = Picture("SettingsPanel", s.transform, false, 960, 540, 1920, 1080).gameObject;
+		Transform p = s.uiSettingsPanel.transform;
+		s.sliderGraphics = UiObj("SliderGraphics", p).AddComponent<Slider>();
+		s.sliderGraphics.maxValue = 3;
+		s.sliderVolume = UiObj("SliderVolume", p).AddComponent<Slider>();
+		s.sliderBrightness = UiObj("SliderBrightness", p).AddComponent<Slider>();
+		s.sliderBrightness.minValue = 0.5f;
+		s.sliderBrightness.maxValue = 1.5f;
+		s.sliderSensitivity = UiObj("SliderSensitivity", p).AddComponent<Slider>();
+		s.sliderSensitivity.minValue = 0.2f;
+		s.sliderSensitivity.maxValue = 2;
+		s.sliderValueGraphics = Label("GraphicsValue", p);
+		s.sliderValueVolume = Label("VolumeValue", p);
+		s.sliderValueBrightness = Label("BrightnessValue", p);
+		s.sliderValueSensitivity = Label("SensitivityValue", p);
+		s.buttonFps = Label("ButtonFps", p);
+		return s;
+	}
+
+	static UiSecurityTablet SecurityTabletUi(Transform parent)
+	{
+		UiSecurityTablet s = UiObj("SecurityTablet", parent).AddComponent<UiSecurityTablet>();
+		s.uiSecurityTablet = Picture("SecurityTabletPanel", s.transform, false, 960, 540, 1920, 1080).gameObject;
+		Transform p = s.uiSecurityTablet.transform;
+		s.uiCameraButtons = new Button[6];
+		s.uiCameraNames = new Text[6];
+		for (int i = 0; i < 6; i++)
+		{
+			s.uiCameraButtons[i] = MakeButton("CameraButton" + i, p, true, 200, 900 - 140 * i, 300, 120);
+			s.uiCameraNames[i] = Label("CameraName" + i, s.uiCameraButtons[i].transform);
+		}
+		s.uiCurrentCameraName = Label("CurrentCameraName", p);
+		s.buttonBase = Art("camera_button");
+		s.buttonSelected = Art("camera_button_selected");
+		s.uiSecurityMap = Picture("SecurityMap", p, true, 1600, 300, 200, 200);
+		s.uiSecurityBlipPlayer = Picture("BlipPlayer", s.uiSecurityMap.transform, true, 0, 0, 10, 10);
+		s.uiSecurityBlipCurrentCamera = Picture("BlipCamera", s.uiSecurityMap.transform, true, 0, 0, 10, 10);
+		s.uiSecurityWailerPosition = Picture("BlipWailer", s.uiSecurityMap.transform, false, 0, 0, 10, 10);
+		s.uiSecurityWailerTarget = Picture("BlipWailerTarget", s.uiSecurityMap.transform, false, 0, 0, 10, 10);
+		s.glitchFx = Picture("GlitchFx", p, false, 960, 540, 1920, 1080).gameObject;
+		s.soundChangeCamera = Clip("camera_change", 0.2f);
+		return s;
+	}
+
+	static UiDoorCode DoorCodeUi(Transform parent)
+	{
+		UiDoorCode d = Picture("DoorCode", parent, false, 960, 540, 1920, 1080).gameObject.AddComponent<UiDoorCode>();
+		d.uiDoorCode = Label("DoorCodeText", d.transform, "0000");
+		d.audioSource = d.gameObject.AddComponent<AudioSource>();
+		d.soundPressButton = Clip("keypad_press", 0.1f);
+		d.soundSuccess = Clip("keypad_success", 0.5f);
+		d.soundFailed = Clip("keypad_failed", 0.5f);
+		for (int i = 0; i < 10; i++)
+			MakeButton("DoorCodeButton" + i, d.transform, true, 760 + 200 * (i % 3), 800 - 160 * (i / 3), 160, 140);
+		return d;
+	}
+
+	/// <summary>What the rig's scripts reach in every gameplay scene: the AI with its (inactive) wailer, the security cameras, the game mode.</summary>
+	static void LevelManagers(int index)
+	{
+		AiController ai = Make<AiController>("AiController");
+		ai.pathPoints = new[] { Place("PathPoint0", ai.transform, -15, 0, -15), Place("PathPoint1", ai.transform, 15, 0, -15), Place("PathPoint2", ai.transform, 15, 0, 15), Place("PathPoint3", ai.transform, -15, 0, 15) };
+		ai.wailer = MakeWailer();
+
+		SecurityController security = Make<SecurityController>("SecurityController");
+		security.mapMarkerLower = Place("MapMarkerLower", security.transform, -20, 0, -20);
+		security.mapMarkerUpper = Place("MapMarkerUpper", security.transform, 20, 0, 20);
+		security.mapGraphic = Art("security_map");
+		security.cameras = new SecurityCamera[0];
+
+		GameMode mode = Make<GameMode>("GameMode");
+		int pages = System.Array.IndexOf(new[] { 19, 21, 22, 23 }, index);
+		mode.isPagesMode = pages >= 0;
+		mode.pagesLevelIndex = pages + 1;
+	}
+
+	/// <summary>The wailer, inactive until woken, standing behind the spawn point.</summary>
+	static Wailer MakeWailer()
+	{
+		GameObject go = Obj("Wailer", null, false, "Monster");
+		go.transform.position = new Vector3(0, 0, -18);
+		go.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		CapsuleCollider body = go.AddComponent<CapsuleCollider>();
+		body.center = new Vector3(0, 1, 0);
+		Wailer w = go.AddComponent<Wailer>();
+		w.anim = go.AddComponent<Animator>();
+		w.audioSource = go.AddComponent<AudioSource>();
+		w.audioSource.clip = Clip("wailer_wail", 5);
+		w.audioSource.loop = true;
+		w.soundGrabPlayer = Clip("wailer_grab", 3);
+		w.soundEffigyScream = Clip("effigy_scream", 2);
+		w.soundEffigyScreamDistant = Clip("effigy_scream_distant", 2);
+		w.cameraDisturbance = Source("CameraDisturbance", go.transform, Clip("camera_disturbance", 2), 0);
+		w.wailerCameraConnect = Place("CameraConnect", go.transform, 0, 1.8f, 0.6f, 180);
+		w.effigyFx = Obj("EffigyFx", go.transform, false);
+		w.baseRenderer = Make<SkinnedMeshRenderer>("WailerMesh", go.transform);
+		return w;
+	}
+
+	/// <summary>The room: a floor 60 by 60 (top at y 0) around the spawn points at the origin, facing +z, and the closet.</summary>
+	static LevelController Level(int index)
+	{
+		BoxCollider floor = Make<BoxCollider>("Floor");
+		floor.center = new Vector3(0, -0.5f, 0);
+		floor.size = new Vector3(60, 1, 60);
+
+		LevelController level = Make<LevelController>("LevelController");
+		level.levelName = index < levelNames.Length ? levelNames[index] : "";
+		level.useScrapbookIndex = index >= 1 && index <= 8 ? index - 1 : 0;
+		level.useDreamFx = index == 11;
+		level.cameraOverrideClipping = index == 5 ? 60 : index == 6 ? 12 : 0;
+		level.ignoreSettingSkybox = index == 6;
+		level.spawnPoints = new Transform[8];
+		for (int i = 0; i < level.spawnPoints.Length; i++)
+			level.spawnPoints[i] = Place("SpawnPoint" + i, level.transform, 0, 1, 0);
+		level.fadeSources = new[] { Source("Ambience", level.transform, Clip("ambience", 30), 0.6f) };
+		level.fadeSourcesTarget = new float[0];
+
+		Closet(level.transform, new Vector3(-25, 1, 25));
+		return level;
+	}
+
+	/// <summary>A closet to hide in, out of the clear middle of the room; its door faces -z.</summary>
+	static InteractiveCloset Closet(Transform parent, Vector3 position)
+	{
+		GameObject go = Obj("Closet", parent, true, "Interactive");
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().size = new Vector3(1.2f, 2, 1);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<UID>().id = 9001;
+		InteractiveCloset closet = go.AddComponent<InteractiveCloset>();
+		closet.audioSource = go.AddComponent<AudioSource>();
+		closet.interactSound = Clip("closet_touch", 0.2f);
+		closet.additionalMaterials = new Renderer[0];
+		closet.anim = go.AddComponent<Animation>();
+		closet.startingClip = closet.anim.clip = new AnimationClip { name = "idle" };
+		closet.handObjects = new[] { Obj("ClosetHands", go.transform, false) };
+		closet.playerPosEnter = Place("PlayerPosEnter", go.transform, 0, 0, 0);
+		closet.playerPosExit = Place("PlayerPosExit", go.transform, 0, 0, -1.5f, 180);
+		closet.wailerPos = Place("WailerPos", go.transform, 0, -1, -1.5f);
+		closet.cameraTransform = Place("ClosetCamera", go.transform, 0, 0.7f, -0.2f, 180);
+		closet.soundOpen = Clip("closet_open", 1);
+		closet.soundClose = Clip("closet_close", 1);
+		closet.smashClip = Clip("closet_smash", 1);
+		closet.smashFx = Make<ParticleSystem>("SmashFx", go.transform);
+		closet.breathingSource = Source("Breathing", go.transform, Clip("breathing", 3), 0);
+		return closet;
 	}
 
 	// ---- The world's objects in the level: items, doors, drawers, quests, letters ----
