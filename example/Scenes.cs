@@ -459,10 +459,11 @@ public static class Scenes
 	{
 		GameObject go = Obj("Wailer", null, false, "Monster");
 		go.transform.position = new Vector3(0, 0, -18);
-		go.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		UnityEngine.AI.NavMeshAgent agent = go.AddComponent<UnityEngine.AI.NavMeshAgent>();
 		CapsuleCollider body = go.AddComponent<CapsuleCollider>();
 		body.center = new Vector3(0, 1, 0);
 		Wailer w = go.AddComponent<Wailer>();
+		w.agent = agent;
 		w.anim = go.AddComponent<Animator>();
 		w.audioSource = go.AddComponent<AudioSource>();
 		w.audioSource.clip = Clip("wailer_wail", 5);
