@@ -495,7 +495,6 @@ public static class Scenes
 		for (int i = 0; i < level.spawnPoints.Length; i++)
 			level.spawnPoints[i] = Place("SpawnPoint" + i, level.transform, 0, 1, 0);
 		level.fadeSources = new[] { Source("Ambience", level.transform, Clip("ambience", 30), 0.6f) };
-		level.fadeSourcesTarget = new float[0];
 
 		Closet(level.transform, new Vector3(-25, 1, 25));
 		return level;
