@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 
@@ -17,6 +18,11 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
+		// A fresh start of the app: no script's static reference outlives its run.
+		foreach (Type type in typeof(PlayerController).Assembly.GetTypes())
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) && !field.IsInitOnly)
+					field.SetValue(null, null);
 		PlayGamesPlatform.signInSucceeds = false;
 		if (Directory.Exists(dataFolder))
 			Directory.Delete(dataFolder, true);
