@@ -208,6 +208,7 @@ public static class Scenes
 		if (index == 10)
 			return;
 		Level(index);
+		WorldItems();
 	}
 
 	public static AudioSource Source(string name, Transform parent, AudioClip clip = null, float volume = 1f)
@@ -288,6 +289,7 @@ public static class Scenes
 		Inventory inventory = Make<Inventory>("Inventory", rig);
 		inventory.items = new Item[8];
 		inventory.itemManifest = new Item[0];
+		CarriedItemTemplates(inventory);
 		Make<InputController>("InputController", rig);
 		AudioController audio = Make<AudioController>("AudioController", rig);
 		audio.channelUi = Source("ChannelUi", audio.transform);
@@ -379,7 +381,7 @@ public static class Scenes
 		ui.uiButtonSecurityCloset = MakeButton("ButtonSecurityCloset", ui.uiClosetLeaveButton.transform, true, 1820, 840, 120, 120);
 
 		ui.uiVitals = VitalsUi(c);
-		ui.uiGameplayElements = new[] { ui.uiVitals.gameObject };
+		ui.uiGameplayElements = new[] { ui.uiVitals.gameObject, ui.uiJoystickLeft };
 		ui.uiKeyPrompt = Label("KeyPrompt", c, "", false);
 		ui.uiGenericPrompt = Label("GenericPrompt", c, "", false);
 		ui.uiInventoryPrompt = Label("InventoryPrompt", c, "", false);
@@ -689,6 +691,88 @@ public static class Scenes
 	}
 
 	// ---- The world's objects in the level: items, doors, drawers, quests, letters ----
+
+	// ---- Items: pickups, inventory, storage box, HUD items ----
+
+	static readonly string[] carriedItemNames = { "Sani-T", "Effigy", "Security Scanner", "Adrenaline", "Protector", "Motion Tracker", "Noise Maker", "Skull Key", "Book Key", "Sun Key", "Pillar Key", "Old Key" };
+	static readonly Item.UseItemType[] carriedItemUses = { Item.UseItemType.SaniT, Item.UseItemType.Effigy, Item.UseItemType.SecurityScan, Item.UseItemType.Adrenaline, Item.UseItemType.Protector, Item.UseItemType.MotionTracker, Item.UseItemType.NoiseMaker };
+
+	/// <summary>The pickups on a shelf along x 5 (z -7 to 6, chest high), reached from x 3.5, and the storage box on a stand at its end.</summary>
+	static void WorldItems()
+	{
+		ItemTreasure coins = Pickup<ItemTreasure>("Gold Coins", 101, "A handful of old coins.");
+		coins.addToInventory = false;
+		coins.transform.position = new Vector3(5, 1.3f, -7);
+		for (int i = 0; i < carriedItemNames.Length; i++)
+			CarriedItem(i).transform.position = new Vector3(5, 1.3f, -6 + i);
+		Item second = CarriedItem(3);
+		second.GetComponent<UID>().id = 114;
+		second.name = "Adrenaline2";
+		second.transform.position = new Vector3(5, 1.3f, 6);
+
+		GameObject go = Obj("StorageBox", null, true, "Interactive");
+		go.transform.position = new Vector3(5, 0.9f, 7.5f);
+		go.AddComponent<BoxCollider>().size = new Vector3(1, 0.6f, 0.8f);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<UID>().id = 120;
+		InteractiveUseStorageBox box = go.AddComponent<InteractiveUseStorageBox>();
+		box.audioSource = go.AddComponent<AudioSource>();
+		box.interactSound = Clip("storage_box_touch", 0.3f);
+		box.additionalMaterials = new Renderer[0];
+	}
+
+	/// <summary>A carried item (UID 102 on): use items of each HUD type, the Sani-T granting sanity, the four major keys and a plain key.</summary>
+	static Item CarriedItem(int i)
+	{
+		string name = carriedItemNames[i];
+		if (i >= carriedItemUses.Length)
+		{
+			ItemKey key = Pickup<ItemKey>(name, 102 + i, "An old key.");
+			key.isMajorKeySkull = name == "Skull Key";
+			key.isMajorKeyBook = name == "Book Key";
+			key.isMajorKeySun = name == "Sun Key";
+			key.isMajorKeyPillar = name == "Pillar Key";
+			return key;
+		}
+		Item item = Pickup<Item>(name, 102 + i, "Use it when in need.");
+		item.canBeDropped = true;
+		item.useType = carriedItemUses[i];
+		item.useSound = Clip("use_" + name, 0.5f);
+		if (item.useType == Item.UseItemType.SaniT)
+		{
+			ItemUserVitals vitals = item.gameObject.AddComponent<ItemUserVitals>();
+			vitals.increaseSanity = 30;
+			item.activateOnUse = vitals;
+		}
+		return item;
+	}
+
+	static T Pickup<T>(string name, int uid, string description) where T : Item, new()
+	{
+		GameObject go = Obj(name, null, true, "Item");
+		go.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+		go.AddComponent<UID>().id = uid;
+		T item = go.AddComponent<T>();
+		item.itemName = name;
+		item.itemDescription = description;
+		item.itemIcon = Art("icon_" + name);
+		item.interactSound = Clip("pickup_" + name, 0.3f);
+		return item;
+	}
+
+	/// <summary>Templates of every item one can carry, in the inventory's manifest, so that saved and stored items come back by name.</summary>
+	static void CarriedItemTemplates(Inventory inventory)
+	{
+		for (int i = 0; i < carriedItemNames.Length; i++)
+			AddToManifest(inventory, CarriedItem(i));
+	}
+
+	public static void AddToManifest(Inventory inventory, Item item)
+	{
+		Engine.MakePrefab(item.gameObject);
+		System.Array.Resize(ref inventory.itemManifest, inventory.itemManifest.Length + 1);
+		inventory.itemManifest[inventory.itemManifest.Length - 1] = item;
+	}
 
 	// ---- Closet, tablet, triggers, radio, pages mode and cutscenes ----
 

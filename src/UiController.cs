@@ -119,7 +119,7 @@ public class UiController : MonoBehaviour
 	public void ShowTutorialStorageBox()
 	{
 		// We need to delay the interaction until the tutorial is gone so we can play the sound
-		InteractiveUseStorageBox.main.DelayUse();
+		InteractiveUseStorageBox.main.StartCoroutine(InteractiveUseStorageBox.main.DelayUse());
 		uiTutorialStorageBox.SetActive(true);
 		HideGameplayElements(true);
 		Time.timeScale = 0;
