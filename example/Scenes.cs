@@ -208,6 +208,7 @@ public static class Scenes
 		if (index == 10)
 			return;
 		Level(index);
+		StoryObjects(index);
 	}
 
 	public static AudioSource Source(string name, Transform parent, AudioClip clip = null, float volume = 1f)
@@ -691,6 +692,143 @@ public static class Scenes
 	// ---- The world's objects in the level: items, doors, drawers, quests, letters ----
 
 	// ---- Closet, tablet, triggers, radio, pages mode and cutscenes ----
+
+	// ---- Closet, tablet, saving, triggers and radio ----
+
+	/// <summary>Behind the spawn (z -18 to -10): the save point, the security cameras (not in the tutorial), a row of each kind of trigger, and in the vault level the vault. The closet is the level's own.</summary>
+	static void StoryObjects(int index)
+	{
+		LevelController level = Object.FindObjectsOfType<LevelController>()[0];
+		Transform root = Obj("Story").transform;
+
+		InteractiveSaveGame save = Touchable<InteractiveSaveGame>("SavePoint", root, 420, new Vector3(0, 1, -16), new Vector3(0.8f, 1, 0.5f));
+		save.interactSound = Clip("save_touch", 0.5f);
+
+		if (index != 13)
+			Object.FindObjectsOfType<SecurityController>()[0].cameras = new[]
+			{
+				StoryCamera("SecurityCameraHall", root, "HALL", SecurityCamera.CameraState.Active, new Vector3(-16, 3, -17.5f), true),
+				StoryCamera("SecurityCameraCellar", root, "CELLAR", SecurityCamera.CameraState.Broken, new Vector3(16, 3, -17.5f), false)
+			};
+
+		// The first row, at z -12.5, is walked into from the spawn's side.
+		TriggerText text = StoryTrigger<TriggerText>("TriggerText", root, 401, -15, -12.5f);
+		text.message = "Something moved behind the wall...";
+		TriggerTutorialSetText tutorial = StoryTrigger<TriggerTutorialSetText>("TriggerTutorialInteract", root, 402, -12, -12.5f);
+		tutorial.setText = "Tap an object to use it...";
+		tutorial.prompt = UiController.TutorialPrompt.Interact;
+		StoryTrigger<TriggerTutorialClear>("TriggerTutorialClear", root, 403, -9, -12.5f);
+		TriggerSting sting = StoryTrigger<TriggerSting>("TriggerSting", root, 404, -6, -12.5f);
+		sting.audioSource = sting.gameObject.AddComponent<AudioSource>();
+		sting.scareSound = Clip("sting_scare", 1.5f);
+		sting.scareObject = Obj("StingScare", root, false);
+		sting.scareObject.transform.position = new Vector3(-6, 1, -17);
+		sting.holdTime = 0.6f;
+		TriggerTurnOnHousePower power = StoryTrigger<TriggerTurnOnHousePower>("TriggerHousePower", root, 405, -3, -12.5f);
+		power.audioSource = power.gameObject.AddComponent<AudioSource>();
+		power.soundActivate = Clip("power_on", 2);
+		power.lightUpHouse = new[] { Make<Light>("HouseLight0", root, false).gameObject, Make<Light>("HouseLight1", root, false).gameObject };
+		TriggerRadioTalk radio = StoryTrigger<TriggerRadioTalk>("TriggerRadioTalk", root, 406, 3, -12.5f);
+		radio.talkIndex = 5;
+		radio.unlockScrapbookPage = 0;
+		radio.unlockScrapbookObject = 2;
+		TriggerDreamSequence dream = StoryTrigger<TriggerDreamSequence>("TriggerDream", root, 407, 6, -12.5f);
+		dream.talkIndex = 6;
+		dream.activateSound = Clip("dream_start", 1);
+		dream.endSound = Clip("dream_end", 1);
+		dream.sequence = Obj("DreamSequence", root, false);
+		BoxCollider wall = Make<BoxCollider>("DreamWall", root);
+		wall.transform.position = new Vector3(6, 1, -17.5f);
+		wall.size = new Vector3(2, 2, 0.2f);
+		dream.dreamWallsToRemove = new[] { wall.gameObject };
+		TriggerUnlockScrapbook scrapbook = StoryTrigger<TriggerUnlockScrapbook>("TriggerUnlockScrapbook", root, 408, 9, -12.5f);
+		scrapbook.unlockScrapbookPage = 0;
+		scrapbook.unlockScrapbookObject = 3;
+
+		// The second row, at z -16, beside the save point.
+		StoryTrigger<TriggerSaveGame>("TriggerSaveGame", root, 409, -15, -16);
+		StoryTrigger<TriggerStorageTutorial>("TriggerStorageTutorial", root, 410, -12, -16);
+		ActivateOnCollide collide = Zone("ActivateOnCollide", root, -9, -16).AddComponent<ActivateOnCollide>();
+		collide.activateOnHit = new[] { Obj("CollideReveal", root, false) };
+		collide.destroyPost = true;
+		EndgameWailer endgame = Zone("EndgameWailerZone", root, -6, -16).AddComponent<EndgameWailer>();
+		endgame.wailerObject = Obj("EndgameWailerFigure", root, false);
+		endgame.wailerObject.transform.position = new Vector3(-6, 0, -17.5f);
+
+		if (level.levelName == "Vault")
+			Vault(level, root);
+	}
+
+	/// <summary>Along x 15: the vault's opening trigger, its outer and inner zones, its lock, and its door.</summary>
+	static void Vault(LevelController level, Transform root)
+	{
+		level.isVaultLevel = true;
+		TriggerOpenVault vault = StoryTrigger<TriggerOpenVault>("TriggerOpenVault", root, 430, 15, -11);
+		vault.mainDoor = Place("VaultDoor", Place("VaultFrame", root, 15, 1, -14), 0, 0, 0);
+		vault.targetPos = new Vector3(2, 0, 0);
+		vault.movementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		vault.movementSound = Source("VaultMovement", root, Clip("vault_grind", 2.5f));
+		vault.activateOnStart = new[] { Obj("VaultAlarm", root, false) };
+		vault.activateOnExit = new[] { Obj("VaultRubble", root, false) };
+		Zone("VaultZoneOut", root, 15, -13).AddComponent<TriggerSetInVault>().setTo = false;
+		Zone("VaultZoneIn", root, 15, -15).AddComponent<TriggerSetInVault>().setTo = true;
+		StoryTrigger<TriggerLockVault>("TriggerLockVault", root, 431, 15, -17).vault = vault;
+	}
+
+	/// <summary>A tappable object of the level: tagged, with its UID, box, glow and sound.</summary>
+	static T Touchable<T>(string name, Transform parent, int uid, Vector3 position, Vector3 size) where T : Interactive, new()
+	{
+		GameObject go = Obj(name, parent, true, "Interactive");
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().size = size;
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<AudioSource>();
+		go.AddComponent<UID>().id = uid;
+		T t = go.AddComponent<T>();
+		t.additionalMaterials = new Renderer[0];
+		return t;
+	}
+
+	/// <summary>A camera on the wall looking into the room: its view (off until chosen), sweep and sound.</summary>
+	static SecurityCamera StoryCamera(string name, Transform parent, string cameraName, SecurityCamera.CameraState state, Vector3 position, bool fog)
+	{
+		GameObject go = Obj(name, parent);
+		go.transform.position = position;
+		SecurityCamera c = go.AddComponent<SecurityCamera>();
+		c.cameraName = cameraName;
+		c.state = state;
+		c.useFog = fog;
+		c.additionalMaterials = new Renderer[0];
+		c.audioSource = go.AddComponent<AudioSource>();
+		c.audioSource.clip = Clip("camera_hum", 2);
+		c.anim = go.AddComponent<Animation>();
+		c.anim.clip = new AnimationClip { name = "camera_sweep" };
+		c.soundCameraTurn = Clip("camera_turn", 1);
+		c.haloRenderer = Place(name + "Halo", go.transform, 0, 0, 0).gameObject;
+		c.haloRenderer.AddComponent<MeshRenderer>();
+		c.cam = Place(name + "View", go.transform, 0, 0, 0).gameObject.AddComponent<Camera>();
+		c.cam.enabled = false;
+		c.cam.gameObject.AddComponent<AudioListener>().enabled = false;
+		return c;
+	}
+
+	/// <summary>A zone the player walks into: a trigger box two wide, knee to head high, thin along z.</summary>
+	static GameObject Zone(string name, Transform parent, float x, float z, string tag = null)
+	{
+		GameObject go = Obj(name, parent, true, tag);
+		go.transform.position = new Vector3(x, 1, z);
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(2, 2, 0.6f);
+		box.isTrigger = true;
+		return go;
+	}
+
+	static T StoryTrigger<T>(string name, Transform parent, int uid, float x, float z) where T : Trigger, new()
+	{
+		GameObject go = Zone(name, parent, x, z, "Trigger");
+		go.AddComponent<UID>().id = uid;
+		return go.AddComponent<T>();
+	}
 
 	// ---- Helpers shared by every scene ----
 
