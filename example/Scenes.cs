@@ -13,6 +13,8 @@ public static class Scenes
 			case 16: break;
 			case 17: DelayedLoadScene(false); break;
 			case 24: DelayedLoadScene(true); break;
+			case 14: EndingScene(); break;
+			case 25: IntroCardScene(); break;
 			default: GameplayScene(index); break;
 		}
 	}
@@ -208,6 +210,7 @@ public static class Scenes
 		if (index == 10)
 			return;
 		Level(index);
+		Presentation(index);
 	}
 
 	public static AudioSource Source(string name, Transform parent, AudioClip clip = null, float volume = 1f)
@@ -746,4 +749,161 @@ public static class Scenes
 	public static AudioClip Clip(string name, float length = 1f) { return new AudioClip(name, length); }
 	public static Sprite Art(string name) { return new Sprite { name = name }; }
 	public static Material Mat(string name) { return new Material { name = name }; }
+
+	// ---- Pages mode, transitions, cutscenes and effects ----
+
+	static readonly int[] pagesLevels = { 19, 21, 22, 23 };
+
+	/// <summary>A level's part for these jobs, east of the room's middle: the pages in a pages level; else the endgame, the in-game cutscene and, in 13, the intro.</summary>
+	static void Presentation(int index)
+	{
+		if (System.Array.IndexOf(pagesLevels, index) >= 0)
+		{
+			Pages();
+			return;
+		}
+		EndgameObjects();
+		IngameCutscene();
+		if (index == 13)
+			Intro();
+	}
+
+	/// <summary>Eight pages by the east wall, one every 2 units from z 12, each 1.5 right of a walk up x 22; and the hint that fades away.</summary>
+	static void Pages()
+	{
+		AudioClip touch = Clip("page_touch", 0.3f), found = Clip("page_found", 1);
+		for (int i = 0; i < 8; i++)
+		{
+			GameObject go = Obj("Page" + (i + 1), null, true, "Item");
+			go.transform.position = new Vector3(23.5f, 1.4f, 12 + 2 * i);
+			go.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.4f);
+			go.AddComponent<UID>().id = 601 + i;
+			ItemPage page = go.AddComponent<ItemPage>();
+			page.itemName = "Page";
+			page.addToInventory = false;
+			page.interactSound = touch;
+			page.useSound = found;
+		}
+		Image hint = Picture("PagesHint", UiObj("PagesCanvas", null).transform, true, 960, 900, 900, 120);
+		hint.raycastTarget = false;
+		hint.gameObject.AddComponent<UiFadeOutTimed>().element = hint;
+		Label("PagesHintText", hint.transform, "FIND THE 8 PAGES").raycastTarget = false;
+	}
+
+	/// <summary>The new game's opening in 13: lying by the gate, which opens at 15 s, and the first lines as subtitles.</summary>
+	static void Intro()
+	{
+		CutsceneIntro intro = Make<CutsceneIntro>("CutsceneIntro");
+		intro.source = Source("IntroAudio", intro.transform);
+		intro.startClip = Clip("intro_lying", 15);
+		intro.endClip = Clip("intro_gate", 6);
+		intro.getUpSource = Source("GetUpAudio", intro.transform, Clip("get_up", 2));
+		intro.enterMusicSource = Source("EnterMusic", intro.transform, Clip("enter_music", 30));
+		intro.gateSource = Source("GateAudio", intro.transform, Clip("gate_open", 3));
+		intro.gate = Obj("Gate");
+		intro.gate.transform.position = new Vector3(0, 0, 8);
+
+		CutsceneDialogue talk = Make<CutsceneDialogue>("IntroDialogue");
+		talk.speakSource = talk.gameObject.AddComponent<AudioSource>();
+		talk.uiText = Label("Subtitle", UiObj("CutsceneCanvas", null).transform);
+		talk.uiText.raycastTarget = false;
+		talk.startDelay = 2;
+		talk.chunks = new[]
+		{
+			new CutsceneDialogue.CutsceneDialogueChunk { text = "Where... where am I?", dialogueSound = Clip("intro_line_1", 2.5f), postDelay = 1 },
+			new CutsceneDialogue.CutsceneDialogueChunk { text = "I don't remember coming here.", dialogueSound = Clip("intro_line_2", 3), postDelay = 0 }
+		};
+	}
+
+	/// <summary>A far corner's trigger (x 25, z -22) starts a 5 s camera cutscene that then removes itself and gives control back.</summary>
+	static void IngameCutscene()
+	{
+		BoxCollider zone = Make<BoxCollider>("CutsceneTrigger");
+		zone.transform.position = new Vector3(25, 1, -22);
+		zone.size = new Vector3(4, 2, 2);
+		zone.isTrigger = true;
+		CutsceneIngame cut = Make<CutsceneIngame>("CutsceneIngame", null, false);
+		cut.cameraTransform = Place("CutsceneCameraPoint", cut.transform, 25, 2.5f, -26);
+		cut.gameObject.AddComponent<DestorySelf>().mCountDown = 5;
+		ActivateOnCollide activate = zone.gameObject.AddComponent<ActivateOnCollide>();
+		activate.activateOnHit = new[] { cut.gameObject };
+		activate.destroyPost = true;
+	}
+
+	/// <summary>The endgame: its actor, the wailer zone by the east wall, shows in the endgame; the secret letter once all four keys are found.</summary>
+	static void EndgameObjects()
+	{
+		Endgame endgame = Make<Endgame>("Endgame");
+		BoxCollider zone = Make<BoxCollider>("EndgameWailerZone", endgame.transform, false);
+		zone.transform.position = new Vector3(25, 1, -6);
+		zone.size = new Vector3(4, 2, 4);
+		zone.isTrigger = true;
+		EndgameWailer wailer = zone.gameObject.AddComponent<EndgameWailer>();
+		wailer.wailerObject = Obj("EndgameWailerFigure", zone.transform, false);
+		wailer.wailerObject.transform.position = new Vector3(28, 0, -6);
+		endgame.endgameActors = new[] { zone.gameObject };
+
+		GameObject letter = Obj("SecretLetter", endgame.transform, false, "Interactive");
+		letter.transform.position = new Vector3(23.5f, 1.4f, -14);
+		letter.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.4f);
+		letter.AddComponent<UID>().id = 650;
+		ReadLetter read = letter.AddComponent<ReadLetter>();
+		read.isSecretLetter = true;
+		read.additionalMaterials = new Renderer[0];
+		read.interactSound = Clip("letter_touch", 0.3f);
+		read.activateSecretLetter = Obj("SecretLetterGlow", letter.transform, false);
+		read.deactivateSecretLetter = Obj("SecretLetterPaper", letter.transform);
+		endgame.secretLetter = letter;
+	}
+
+	/// <summary>Scene 14, the ending: the rig goes, the camera and figure play, the wailer shows at 12 s, a gunshot flashes at 21.6 s, and the fortune goes to the report.</summary>
+	static void EndingScene()
+	{
+		PlayerRig(14);
+		LevelManagers(14);
+		LevelController level = Make<LevelController>("LevelController");
+		level.spawnPoints = new[] { Place("SpawnPoint0", level.transform, 0, 1, 0) };
+		level.fadeSources = new AudioSource[0];
+
+		GameObject cam = Obj("EndingCamera");
+		cam.transform.position = new Vector3(0, 1.7f, -4);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
+		CameraRenderPostProcess post = cam.AddComponent<CameraRenderPostProcess>();
+		post.horrorMaterial = Mat("HorrorPostProcess");
+		post.dreamMaterial = Mat("DreamPostProcess");
+		Animation camera = cam.AddComponent<Animation>();
+		camera.clip = new AnimationClip { name = "ending_camera" };
+		Animation figure = Make<Animation>("EndingFigure");
+		figure.clip = new AnimationClip { name = "ending_figure" };
+
+		CutsceneEnding ending = Make<CutsceneEnding>("Ending");
+		ending.anims = new[] { camera, figure };
+		ending.source = Source("EndingAudio", ending.transform, Clip("ending_score", 24));
+		ending.gunshot = Obj("GunshotFlash", ending.transform, false);
+		ending.gunshot.AddComponent<Light>();
+		WailerEnding wailer = Make<WailerEnding>("EndingWailerTimer");
+		wailer.timeToWait = 12;
+		wailer.wailer = Obj("EndingWailer", null, false);
+
+		CutsceneTransition exit = Picture("EndingFade", UiObj("EndingCanvas", null).transform, true, 960, 540, 1920, 1080).gameObject.AddComponent<CutsceneTransition>();
+		exit.fadeImage = exit.GetComponent<Image>();
+		exit.fadeImage.color = Color.black;
+		exit.endTime = 25;
+		exit.sceneToLoad = 20;
+		exit.scoreControllerSetIndex = 0;
+		exit.fadeSources = new[] { ending.source };
+	}
+
+	/// <summary>Scene 25, the title card no script loads (the menu loads 13 itself): it fades in from black and loads 13 after 1.5 s.</summary>
+	static void IntroCardScene()
+	{
+		Transform canvas = UiObj("IntroCanvas", null).transform;
+		IntroCutscene card = canvas.gameObject.AddComponent<IntroCutscene>();
+		card.text1 = Label("IntroText1", canvas, "HEADPHONES RECOMMENDED");
+		card.text2 = Label("IntroText2", canvas, "PLAY IN THE DARK");
+		Image fade = Picture("IntroFade", canvas, true, 960, 540, 1920, 1080);
+		fade.color = Color.black;
+		fade.gameObject.AddComponent<UiFadeIn>().useImage = fade;
+	}
 }

@@ -96,7 +96,7 @@ public class AudioController : MonoBehaviour
 
     public void FadeInAllSources()
     {
-
+        StartCoroutine(FadeInAll());
     }
 
     /// <summary>
