@@ -863,7 +863,6 @@ public static class Scenes
 		LevelManagers(14);
 		LevelController level = Make<LevelController>("LevelController");
 		level.spawnPoints = new[] { Place("SpawnPoint0", level.transform, 0, 1, 0) };
-		level.fadeSources = new AudioSource[0];
 
 		GameObject cam = Obj("EndingCamera");
 		cam.transform.position = new Vector3(0, 1.7f, -4);
@@ -880,6 +879,7 @@ public static class Scenes
 		CutsceneEnding ending = Make<CutsceneEnding>("Ending");
 		ending.anims = new[] { camera, figure };
 		ending.source = Source("EndingAudio", ending.transform, Clip("ending_score", 24));
+		level.fadeSources = new[] { ending.source };
 		ending.gunshot = Obj("GunshotFlash", ending.transform, false);
 		ending.gunshot.AddComponent<Light>();
 		WailerEnding wailer = Make<WailerEnding>("EndingWailerTimer");

@@ -105,7 +105,8 @@ public class AudioController : MonoBehaviour
     /// </summary>
     IEnumerator FadeInAll()
     {
-        AudioSource[] allSources = FindObjectsOfType<AudioSource>();
+        // The level's own fade sources are its LevelController's to fade in.
+        AudioSource[] allSources = System.Array.FindAll(FindObjectsOfType<AudioSource>(), s => System.Array.IndexOf(LevelController.main.fadeSources, s) < 0);
         float t = 0f;
         float[] allSourcesTarget = new float[allSources.Length];
 
