@@ -759,6 +759,9 @@ public static class Scenes
 	{
 		if (System.Array.IndexOf(pagesLevels, index) >= 0)
 		{
+			// A pages level's save state doesn't start, so it doesn't take the player off to the story's save.
+			foreach (SaveState save in Object.FindObjectsOfType<SaveState>())
+				save.enabled = false;
 			Pages();
 			return;
 		}

@@ -70,6 +70,8 @@ public class GameMode : MonoBehaviour
 
 		yield return new WaitForSeconds(2f);
 
+		// The run's rig goes, as the ending's does, so it isn't kept into the report and the menu.
+		Destroy(PlayerController.main.transform.parent.gameObject);
 		SceneManager.LoadScene(20);
 	}
 }

@@ -70,11 +70,14 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
-	public void PageEightEndsTheRunAndTheReportComesEightSecondsLaterKeepingTheBestTime()
+	public void PageEightEndsTheRunAndTheReportComesEightSecondsLaterKeepingTheBestTimeAndTheStorySave()
 	{
 		string best = Path.Combine(dataFolder, "gamesave_ext.dat");
 		Directory.CreateDirectory(dataFolder);
 		File.WriteAllText(best, JsonUtility.ToJson(new SaveStateLight.GameDataLight { topScore_pages01 = 5 }));
+		string story = Path.Combine(dataFolder, "gamesave.dat");
+		File.WriteAllText(story, JsonUtility.ToJson(new SaveState.GameData { currentLevel = 2 }));
+		string storySave = File.ReadAllText(story);
 		Start(19);
 		Track();
 		Host.Wait(9.5f);
@@ -94,6 +97,11 @@ public class PresentationTests : GameTest
 		Assert.Equal("YOUR BEST TIME", TextOf("TopScoreText"));
 		Assert.Equal("00:05", TextOf("TopScore"));
 		Assert.Equal(5, JsonUtility.FromJson<SaveStateLight.GameDataLight>(File.ReadAllText(best)).topScore_pages01);
+		Assert.Equal(storySave, File.ReadAllText(story));
+		Assert.Null(Host.Find("PlayerRig"));
+		Host.Press("MainMenu", "GotoMainMenuFromReport");
+		Host.Wait(4);
+		Assert.Equal(new[] { 20, 0 }, loaded);
 	}
 
 	[Fact]
