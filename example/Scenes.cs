@@ -833,18 +833,13 @@ public static class Scenes
 		activate.destroyPost = true;
 	}
 
-	/// <summary>The endgame: its actor, the wailer zone by the east wall, shows in the endgame; the secret letter once all four keys are found.</summary>
+	/// <summary>The endgame: its actors, a red light by the east wall, show in the endgame; the secret letter once all four keys are found.</summary>
 	static void EndgameObjects()
 	{
 		Endgame endgame = Make<Endgame>("Endgame");
-		BoxCollider zone = Make<BoxCollider>("EndgameWailerZone", endgame.transform, false);
-		zone.transform.position = new Vector3(25, 1, -6);
-		zone.size = new Vector3(4, 2, 4);
-		zone.isTrigger = true;
-		EndgameWailer wailer = zone.gameObject.AddComponent<EndgameWailer>();
-		wailer.wailerObject = Obj("EndgameWailerFigure", zone.transform, false);
-		wailer.wailerObject.transform.position = new Vector3(28, 0, -6);
-		endgame.endgameActors = new[] { zone.gameObject };
+		GameObject actors = Obj("EndgameActors", endgame.transform, false);
+		Make<Light>("EndgameLight", actors.transform).transform.position = new Vector3(27, 3, -6);
+		endgame.endgameActors = new[] { actors };
 
 		GameObject letter = Obj("SecretLetter", endgame.transform, false, "Interactive");
 		letter.transform.position = new Vector3(23.5f, 1.4f, -14);

@@ -196,12 +196,12 @@ public class PresentationTests : GameTest
 		Track();
 		Host.Wait(3);
 		Player.playerVitalsComponent.GrantFortune(250);
-		Assert.Null(Host.Find("EndgameWailerZone"));
+		Assert.Null(Host.Find("EndgameActors"));
 		Input.SetKey(KeyCode.P, true);
 		Host.Wait(1f / 60);
 		Input.SetKey(KeyCode.P, false);
 		Assert.True(Player.isEndgame);
-		Assert.NotNull(Host.Find("EndgameWailerZone"));
+		Assert.NotNull(Host.Find("EndgameActors"));
 		Host.Wait(1);
 		Assert.Equal("Radio 23: first line.", TextOf("RadioText"));
 
