@@ -205,6 +205,7 @@ public static class Scenes
 	{
 		PlayerRig(index);
 		LevelManagers(index);
+		World(index);
 		if (index == 10)
 			return;
 		Level(index);
@@ -689,6 +690,239 @@ public static class Scenes
 	}
 
 	// ---- The world's objects in the level: items, doors, drawers, quests, letters ----
+
+	// ---- World: doors, keypad, drawers, levers, lights, quests, letters ----
+
+	/// <summary>The world's objects in the strip x -8 to -2 of the room, doors in the wall line z = 10; in scene 10 only the carried items' templates.</summary>
+	static void World(int index)
+	{
+		ItemKey brassKey = WorldTemplate<ItemKey>("Brass Key", 200, "An old brass key.");
+		Item shovel = WorldTemplate<Item>("Shovel", 222, "Good for digging.");
+		Item lighter = WorldTemplate<Item>("Lighter", 211, "A cheap lighter.");
+		Item dynamite = WorldTemplate<Item>("Dynamite", 213, "Handle with care.");
+		Item brokenShovel = WorldTemplate<Item>("Broken Shovel", 221, "Its handle is snapped.");
+		Item valveItem = WorldTemplate<Item>("Valve", 225, "A valve wheel.");
+		string[] keys = { "Skull", "Book", "Sun", "Pillar" };
+		ItemKey[] keyTemplates = new ItemKey[4];
+		for (int i = 0; i < 4; i++)
+			keyTemplates[i] = WorldTemplate<ItemKey>(keys[i] + " Key", 234 + i, "One of the four keys.");
+		if (index == 10)
+			return;
+		Transform w = Obj("World").transform;
+
+		// Doors in the wall line, hinged on their west edge, with the keypad east of them
+		WorldDoor("LevelDoor", w, 201, -7.45f).loadLevelOnUse = 2;
+		Door attic = WorldDoor("AtticDoor", w, 202, -6.35f);
+		attic.loadLevelOnUse = 7;
+		attic.loadLevelDoorTransition = 3;
+		WorldDoor("PlainDoor", w, 203, -5.25f);
+		WorldDoor("KeyDoor", w, 204, -4.15f).needsKey = brassKey;
+		Door codeDoor = WorldDoor("CodeDoor", w, 205, -3.05f);
+		codeDoor.locked = true;
+		DoorCode keypad = WorldThing<DoorCode>("Keypad", w, 206, -2.3f, 1.3f, 9.75f, new Vector3(0.3f, 0.4f, 0.1f));
+		keypad.doorCode = new[] { 1, 9, 8, 7 };
+		keypad.useDoor = codeDoor;
+		WorldItem<ItemKey>("BrassKey", w, brassKey, -4.15f, 1, 6);
+
+		// A drawer and a cabinet each holding an item, a lever with its trigger, a hanging light
+		Drawer drawer = WorldThing<Drawer>("Drawer", w, 210, -7.4f, 0.8f, 7, new Vector3(0.8f, 0.3f, 0.6f));
+		drawer.openAmount = new Vector3(-7, 0.8f, 7);
+		drawer.toggleItems = new Item[] { WorldItem<Item>("Lighter", drawer.transform, lighter, 0, 0.25f, 0) };
+		WorldSounds(drawer, out drawer.openSound, out drawer.closeSound);
+		DrawerSwing cabinet = WorldThing<DrawerSwing>("Cabinet", w, 212, -7.25f, 1.2f, 5.2f, new Vector3(0.05f, 0.6f, 0.6f));
+		cabinet.GetComponent<BoxCollider>().center = new Vector3(0, 0, 0.3f);
+		cabinet.openAmount = new Vector3(0, 90, 0);
+		cabinet.toggleItems = new Item[] { WorldItem<Item>("Dynamite", w, dynamite, -7.45f, 1.2f, 5.5f) };
+		WorldSounds(cabinet, out cabinet.openSound, out cabinet.closeSound);
+		PullLever lever = WorldThing<PullLever>("Lever", w, 214, -2.5f, 1.2f, 5.5f, new Vector3(0.1f, 0.4f, 0.1f));
+		lever.openAmount = new Vector3(0, 0, -60);
+		lever.canOnlyBePulledOnce = true;
+		WorldSounds(lever, out lever.openSound, out lever.closeSound);
+		TriggerText leverText = Obj("LeverTrigger", w, true, "Trigger").AddComponent<TriggerText>();
+		leverText.gameObject.AddComponent<UID>().id = 215;
+		leverText.detectCollision = false;
+		leverText.message = "Somewhere, a gate grinds open...";
+		lever.activateOnUse = leverText;
+		HangingLight hanging = WorldThing<HangingLight>("HangingLight", w, 216, -2.6f, 2.3f, 4, new Vector3(0.4f, 0.4f, 0.4f));
+		hanging.lightSource = Make<Light>("HangingLightBulb", hanging.transform);
+		hanging.baseRenderer = hanging.GetComponent<MeshRenderer>();
+		hanging.baseRenderer.material = Mat("lamp_on");
+		hanging.offMaterial = Mat("lamp_off");
+
+		// Letters: one bound to its scrapbook entry, one kept readable, the secret one shown by the endgame
+		WorldLetter("Letter", w, 250, -7.4f, 2.5f, 1);
+		WorldLetter("Note", w, 251, -2.6f, 2.5f, 2).removeAfterAddedToScrapbook = false;
+		ReadLetter secret = WorldLetter("SecretLetter", w, 252, -7.4f, 1, -1);
+		secret.gameObject.SetActive(false);
+		secret.isSecretLetter = true;
+		secret.activateSecretLetter = Obj("SecretLetterGlow", w, false);
+		secret.deactivateSecretLetter = Obj("SecretLetterSeal", w);
+		Endgame endgame = Make<Endgame>("Endgame", w);
+		endgame.secretLetter = secret.gameObject;
+		endgame.endgameActors = new GameObject[0];
+
+		// The shovel quest: the broken shovel, the workbench that mends it, the grave it digs
+		WorldItem<Item>("BrokenShovel", w, brokenShovel, -2.6f, 0.9f, 1);
+		InteractiveQuestDigGrave grave = WorldThing<InteractiveQuestDigGrave>("Grave", w, 220, -7.3f, 0.75f, -0.5f, new Vector3(1, 1.5f, 2));
+		grave.clearOnDig = Obj("GraveMound", grave.transform);
+		grave.revealItem = Obj("GraveHole", grave.transform, false);
+		grave.digUpSound = Clip("grave_dig", 2);
+		InteractiveQuestGardenWorkbench bench = WorldThing<InteractiveQuestGardenWorkbench>("Workbench", w, 223, -2.6f, 0.8f, -0.5f, new Vector3(0.8f, 1.6f, 1.2f));
+		bench.giveOnUse = shovel;
+		bench.repairSound = Clip("workbench_repair", 2);
+
+		// The explosive wall and the flooded valve room (the valve drains the water to a fixed local depth)
+		InteractiveQuestExplosiveWall wall = WorldThing<InteractiveQuestExplosiveWall>("CrackedWall", w, 224, -7.9f, 1.2f, -2, new Vector3(0.2f, 2.4f, 1.6f));
+		wall.wallToRemove = Obj("CrackedWallBricks", wall.transform);
+		wall.dynamiteObject = Obj("PlantedDynamite", wall.transform, false);
+		wall.fxExplosion = Obj("ExplosionFx", wall.transform, false);
+		wall.cinematicObject = Obj("ExplosionCinematic", wall.transform, false);
+		wall.explosionLight = Make<Light>("ExplosionLight", wall.transform, false).gameObject;
+		wall.soundWick = Clip("dynamite_wick", 1);
+		wall.soundExplosion = Clip("dynamite_explosion", 3);
+		WorldItem<Item>("Valve", w, valveItem, -2.6f, 0.9f, -2);
+		InteractiveQuestValve valve = WorldThing<InteractiveQuestValve>("ValvePipe", w, 226, -2.2f, 1, -3.5f, new Vector3(0.2f, 0.6f, 0.6f));
+		valve.valveObject = Obj("ValveWheel", valve.transform, false);
+		valve.valveTurnSound = Clip("valve_turn", 1);
+		valve.waterDisplay = Place("FloodWater", Place("FloodBasin", w, 10.35f, 4.31f, -7.92f), -13.95f, -4.29f, 4.42f);
+		valve.blockers = new[] { Place("FloodBarrier", w, -3.6f, 0.5f, -4.3f).gameObject };
+
+		// The window to the garden and the endgame door
+		WorldThing<InteractiveQuestWindowBreak>("BrokenWindow", w, 227, -7.9f, 1.5f, 4, new Vector3(0.1f, 1, 1.2f)).loadLevel = 5;
+		WorldThing<InteractiveEndgameDoor>("EndgameDoor", w, 244, -7.9f, 1.1f, -3.5f, new Vector3(0.1f, 2.2f, 1));
+
+		// The vault: four key sockets on the west side, the four keys on the middle line
+		GameObject falseVault = Obj("FalseVaultEntrance", w);
+		GameObject vault = Obj("VaultEntrance", w, false);
+		InteractiveQuestKeyPlacement[] sockets = new InteractiveQuestKeyPlacement[4];
+		for (int i = 0; i < 4; i++)
+		{
+			ItemKey key = WorldItem<ItemKey>(keys[i] + "Key", w, keyTemplates[i], -5, 0.9f, -5 - 0.8f * i);
+			key.isMajorKeySkull = i == 0;
+			key.isMajorKeyBook = i == 1;
+			key.isMajorKeySun = i == 2;
+			key.isMajorKeyPillar = i == 3;
+			InteractiveQuestKeyPlacement s = sockets[i] = WorldThing<InteractiveQuestKeyPlacement>(keys[i] + "Socket", w, 230 + i, -7.9f, 1.3f, -5 - 0.8f * i, new Vector3(0.1f, 0.3f, 0.3f));
+			s.requiredKey = keys[i] + " Key";
+			s.activatedObject = Obj(keys[i] + "SocketKey", s.transform, false);
+			s.hologramObject = Obj(keys[i] + "SocketHologram", s.transform);
+			s.placementSound = Clip("socket_place", 1);
+			s.allPlacements = sockets;
+			s.vaultEntrance = vault;
+			s.falseVaultEntrance = falseVault;
+			s.unlockScrapbookPage = 7;
+			s.unlockScrapbookObject = i;
+		}
+
+		// Four swords on the east side; turned to 180, 0, 0, 180 they sink the bookcase
+		QuestSwordBookcase bookcase = Make<QuestSwordBookcase>("Bookcase", w);
+		bookcase.transform.position = new Vector3(-2.2f, 1, -7.6f);
+		bookcase.audioSource = bookcase.gameObject.AddComponent<AudioSource>();
+		bookcase.activationSound = Clip("bookcase_sink", 2);
+		bookcase.activateObject = Obj("SecretPassage", w, false);
+		bookcase.activateAdditional = new GameObject[0];
+		bookcase.swordSequence = new InteractiveQuestTurnSword[4];
+		float[] startAngles = { 90, 270, 0, 90 };
+		for (int i = 0; i < 4; i++)
+		{
+			InteractiveQuestTurnSword sword = bookcase.swordSequence[i] = WorldThing<InteractiveQuestTurnSword>("Sword" + (i + 1), w, 240 + i, -2.2f, 1.3f, -5 - 0.6f * i, new Vector3(0.1f, 0.5f, 0.2f));
+			sword.turnObject = Obj("Sword" + (i + 1) + "Blade", sword.transform).transform;
+			sword.turnObject.localEulerAngles = new Vector3(0, 0, startAngles[i]);
+			sword.mainBookcase = bookcase;
+		}
+	}
+
+	/// <summary>A touchable object with its box, renderer, UID and sound source, tagged Interactive.</summary>
+	static T WorldThing<T>(string name, Transform parent, int uid, float x, float y, float z, Vector3 size) where T : Interactive, new()
+	{
+		GameObject go = Obj(name, parent, true, "Interactive");
+		go.transform.localPosition = new Vector3(x, y, z);
+		go.AddComponent<BoxCollider>().size = size;
+		MeshRenderer mesh = go.AddComponent<MeshRenderer>();
+		go.AddComponent<UID>().id = uid;
+		T thing = go.AddComponent<T>();
+		thing.audioSource = go.AddComponent<AudioSource>();
+		thing.baseMaterial = mesh;
+		thing.additionalMaterials = new Renderer[0];
+		thing.interactSound = Clip(name + "_touch", 0.3f);
+		return thing;
+	}
+
+	static void WorldSounds(Interactive thing, out AudioClip open, out AudioClip close)
+	{
+		open = Clip(thing.name + "_open", 0.5f);
+		close = Clip(thing.name + "_close", 0.5f);
+	}
+
+	/// <summary>A door in the wall line: its frame turns the door's local z up, so the scripts' z swing turns it about its hinge.</summary>
+	static Door WorldDoor(string name, Transform parent, int uid, float x)
+	{
+		Transform frame = Obj(name + "Frame", parent).transform;
+		frame.localPosition = new Vector3(x - 0.45f, 0, 9.8f);
+		frame.localEulerAngles = new Vector3(-90, 0, 0);
+		Door door = WorldThing<Door>(name, frame, uid, 0, 0, 0, new Vector3(0.9f, 0.1f, 2.2f));
+		door.transform.localEulerAngles = Vector3.zero;
+		door.GetComponent<BoxCollider>().center = new Vector3(0.45f, 0, 1.1f);
+		door.openAmount = -90;
+		door.doorHealth = 10;
+		WorldSounds(door, out door.openSound, out door.closeSound);
+		door.lockedSound = Clip("door_locked", 0.5f);
+		door.soundDoorUnlock = Clip("door_unlock", 1);
+		door.soundDoorHit = new[] { Clip("door_hit_1", 0.5f), Clip("door_hit_2", 0.5f) };
+		door.doorRenderers = new MeshRenderer[] { door.GetComponent<MeshRenderer>(), Make<MeshRenderer>("Damaged", door.transform), Make<MeshRenderer>("Wrecked", door.transform) };
+		door.doorRenderers[1].enabled = door.doorRenderers[2].enabled = false;
+		door.fxOnDoorDamage = Make<ParticleSystem>("Splinters", door.transform);
+		door.fxDestroyedDoor = Engine.MakePrefab(Obj("DoorDebris")).transform;
+		door.fxDestroyedDoorSpawn = Place("DebrisSpawn", door.transform, 0.45f, 0, 1.1f);
+		door.doorDamageSource = Source("DoorDamage", door.transform, Clip("door_damage_loop", 2), 0);
+		return door;
+	}
+
+	/// <summary>A carried item as it lies in the level, with its template's fields.</summary>
+	static T WorldItem<T>(string name, Transform parent, Item template, float x, float y, float z) where T : Item, new()
+	{
+		GameObject go = Obj(name, parent, true, "Item");
+		go.transform.localPosition = new Vector3(x, y, z);
+		go.AddComponent<BoxCollider>().size = new Vector3(0.25f, 0.25f, 0.25f);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<UID>().id = template.GetComponent<UID>().id;
+		T item = go.AddComponent<T>();
+		item.itemName = template.itemName;
+		item.itemDescription = template.itemDescription;
+		item.itemIcon = template.itemIcon;
+		item.interactSound = template.interactSound;
+		item.canBeUsed = false;
+		return item;
+	}
+
+	/// <summary>An item template (a prefab), added to the inventory's manifest of the rig this scene makes.</summary>
+	static T WorldTemplate<T>(string itemName, int uid, string description) where T : Item, new()
+	{
+		GameObject go = Obj(itemName + " Template");
+		go.AddComponent<UID>().id = uid;
+		T item = go.AddComponent<T>();
+		item.itemName = itemName;
+		item.itemDescription = description;
+		item.itemIcon = Art(itemName.ToLower().Replace(' ', '_'));
+		item.interactSound = Clip("pickup", 0.3f);
+		item.canBeUsed = false;
+		Engine.MakePrefab(go);
+		Inventory[] all = Object.FindObjectsOfType<Inventory>();
+		Inventory inventory = all[all.Length - 1];
+		System.Array.Resize(ref inventory.itemManifest, inventory.itemManifest.Length + 1);
+		inventory.itemManifest[inventory.itemManifest.Length - 1] = item;
+		return item;
+	}
+
+	/// <summary>A letter on a desk, bound to an entry of the first scrapbook page (-1: none).</summary>
+	static ReadLetter WorldLetter(string name, Transform parent, int uid, float x, float z, int entry)
+	{
+		ReadLetter letter = WorldThing<ReadLetter>(name, parent, uid, x, 0.9f, z, new Vector3(0.3f, 0.05f, 0.4f));
+		letter.showLetter = Art(name.ToLower());
+		letter.unlockScrapbookPage = entry == -1 ? -1 : 0;
+		letter.unlockScrapbookObject = entry;
+		return letter;
+	}
 
 	// ---- Closet, tablet, triggers, radio, pages mode and cutscenes ----
 

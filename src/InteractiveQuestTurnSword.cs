@@ -53,7 +53,7 @@ public class InteractiveQuestTurnSword : Interactive
     //-----USE-----
     public float GetAngle()
     {
-        // Reads the Y angle, while turns and saved state use Z.
-        return Mathf.Round(turnObject.eulerAngles.y);
+        // Reads the Z angle, the one that turns and saved state use.
+        return Mathf.Round(turnObject.eulerAngles.z);
     }
 }
