@@ -209,4 +209,201 @@ public class WorldTests : GameTest
 		Assert.True(Carried("Brass Key"));
 		Assert.Empty(Engine.exceptions);
 	}
+
+	[Fact]
+	public void TheMendedShovelDigsTheGrave()
+	{
+		Play();
+		Use("Grave", 270);
+		Assert.Equal("I need something to dig with...", Prompt);
+		Use("Workbench", 90);
+		Assert.Equal("I have nothing to repair...", Prompt);
+		Use("BrokenShovel", 90);
+		Use("Workbench", 90);
+		Assert.Equal("Shovel Repaired", Prompt);
+		Assert.True(Carried("Shovel"));
+		Assert.False(Carried("Broken Shovel"));
+		Use("Grave", 270);
+		Assert.Equal("Digging hole...", Prompt);
+		Assert.NotNull(Host.Find("ScrapbookNewEntry"));
+		Assert.Equal(1, SaveState.main.coreGameData.scrapbookUnlockedPage2[3]);
+
+		ReEnter();
+		Assert.NotNull(Host.Find("GraveHole"));
+		Assert.Null(Host.Find("GraveMound"));
+		Assert.True(Carried("Shovel"));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void DynamiteAndALighterBlowTheWall()
+	{
+		Play();
+		Use("CrackedWall", 270);
+		Assert.Equal("I need something to break this...", Prompt);
+		Use("Dynamite", 270, 0.3f);
+		Use("Dynamite", 270);
+		Use("CrackedWall", 270);
+		Assert.Equal("I need a lighter...", Prompt);
+		Use("Lighter", 270, 0.3f);
+		Use("Lighter", 270);
+		Use("CrackedWall", 270);
+		Assert.Equal("Dynamite planted!", Prompt);
+		Assert.False(Carried("Dynamite"));
+		Assert.True(Carried("Lighter"));
+		Assert.NotNull(Host.Find("CrackedWallBricks"));
+		Host.Wait(8.5f);
+		Assert.Null(Host.Find("CrackedWallBricks"));
+
+		ReEnter();
+		Assert.Null(Host.Find("CrackedWallBricks"));
+		Assert.False(Host.Find("CrackedWall").GetComponent<Collider>().enabled);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void TheValveDrainsTheWaterAndWakesTheWailer()
+	{
+		Play();
+		Use("ValvePipe", 90);
+		Assert.Equal("Needs a valve...", Prompt);
+		Use("Valve", 90);
+		Use("ValvePipe", 90);
+		Assert.Equal("Valve used", Prompt);
+		Assert.False(Carried("Valve"));
+		Host.Wait(3);
+		Assert.True(Host.Find("FloodWater").transform.position.y < -3);
+		Assert.Null(Host.Find("FloodBarrier"));
+		Assert.NotNull(Host.Find("Wailer"));
+		// out of the player's way for the rest of the sequence
+		AiController.ai.DisableWailer();
+		Host.Wait(2);
+		Assert.NotNull(Host.Find("TutorialWailer"));
+		Host.Press("UI", "CloseTutorial");
+		Host.Wait(3);
+		Assert.Contains("RadioText: Radio 3: first line.", Host.Show());
+
+		ReEnter();
+		Assert.Null(Host.Find("FloodWater"));
+		Assert.NotNull(Host.Find("ValveWheel"));
+		Assert.NotNull(Host.Find("Wailer"));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	static readonly string[] keys = { "Skull", "Book", "Sun", "Pillar" };
+
+	[Fact]
+	public void FourKeysInTheirSocketsOpenTheVaultEntrance()
+	{
+		Play();
+		Use("SkullSocket", 270);
+		Assert.Equal("I need a Skull Key", Prompt);
+		foreach (string key in keys)
+			Use(key + "Key", 90);
+		for (int i = 0; i < 4; i++)
+		{
+			Assert.NotNull(Host.Find("FalseVaultEntrance"));
+			Use(keys[i] + "Socket", 270, 1.1f);
+			Assert.Contains("RadioText: Radio " + (10 + i) + ": first line.", Host.Show());
+		}
+		Assert.NotNull(Host.Find("VaultEntrance"));
+		Assert.Null(Host.Find("FalseVaultEntrance"));
+
+		ReEnter();
+		Assert.NotNull(Host.Find("VaultEntrance"));
+		Assert.NotNull(Host.Find("PillarSocketKey"));
+		Assert.Null(Host.Find("PillarSocketHologram"));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void SwordsTurnedTo180_0_0_180SinkTheBookcase()
+	{
+		Play();
+		Use("Sword1", 90, 1.2f);
+		Assert.Equal(180, Saved(240));
+		Use("Sword2", 90, 1.2f);
+		Assert.Equal(0, Saved(241));
+		Assert.Null(Host.Find("SecretPassage"));
+		Use("Sword4", 90, 1.2f);
+		Assert.NotNull(Host.Find("SecretPassage"));
+		Host.Wait(2.1f);
+		Assert.Equal(-5.03f, Host.Find("Bookcase").transform.position.y, 1);
+		Use("Sword3", 90, 1.2f);
+		Assert.Equal(-1, Saved(242));
+
+		ReEnter();
+		Host.Wait(0.1f);
+		Assert.NotNull(Host.Find("SecretPassage"));
+		Assert.Equal(180, Host.Find("Sword4Blade").transform.eulerAngles.z, 1);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void TheWindowLoadsTheGardenAndTheEndgameDoorTheEnding()
+	{
+		Play();
+		Use("BrokenWindow", 270, 2.2f);
+		Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+		Host.Wait(2);
+		Use("EndgameDoor", 270);
+		Assert.Equal("I'm not ready to leave yet...", Prompt);
+		Player.isEndgame = true;
+		Use("EndgameDoor", 270, 4.5f);
+		Assert.Equal(14, SceneManager.GetActiveScene().buildIndex);
+		Assert.Contains(PlayGamesPlatform.Instance.progressReports, r => r.Key == "YOUR_ACHIEVEMENT_ID_ENDGAME_FAILURE");
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void ALetterShowsThenAddsItsScrapbookEntryOnce()
+	{
+		Play();
+		Use("Note", 90);
+		Assert.NotNull(Host.Find("LetterPanel"));
+		Assert.True(Player.playerMoveComponent.movementLocked);
+		Host.Press("Scrapbook", "EndReadingLetter");
+		Assert.False(Player.playerMoveComponent.movementLocked);
+		Assert.NotNull(Host.Find("ScrapbookNewEntry"));
+		Host.Wait(3.5f);
+		Use("Note", 90);
+		Host.Press("Scrapbook", "EndReadingLetter");
+		Assert.Null(Host.Find("ScrapbookNewEntry"));
+		Assert.NotNull(Host.Find("Note"));
+
+		Host.Wait(0.3f);
+		Use("Letter", 270);
+		Assert.Null(Host.Find("Letter"));
+		Host.Press("Scrapbook", "EndReadingLetter");
+		Assert.NotNull(Host.Find("ScrapbookNewEntry"));
+		Host.Press("UI", "ToggleInventory", "true");
+		Host.Press("UI", "ActivateScrapbook");
+		Assert.NotNull(Host.Find("ScrapbookPage0Entry1"));
+		Assert.NotNull(Host.Find("ScrapbookPage0Entry2"));
+		Assert.Null(Host.Find("ScrapbookPage0Entry3"));
+		Host.Press("UI", "DeactivateScrapbook");
+		Host.Press("UI", "ToggleInventory", "true");
+
+		Host.Wait(0.3f);
+		ReEnter();
+		Assert.Null(Host.Find("Letter"));
+		Assert.NotNull(Host.Find("Note"));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void TheSecretLetterAppearsWithAllFourKeysAndLeadsToTheDream()
+	{
+		Play();
+		foreach (string key in keys)
+			Use(key + "Key", 90);
+		Assert.Null(Host.Find("SecretLetter"));
+		ReEnter();
+		Use("SecretLetter", 270);
+		Assert.Equal(0, SaveState.main.GetKeyUnlockCount());
+		Host.Wait(5.7f);
+		Assert.Equal(11, SceneManager.GetActiveScene().buildIndex);
+		Assert.Null(Host.Find("SecretLetter"));
+		Assert.Empty(Engine.exceptions);
+	}
 }
