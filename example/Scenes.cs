@@ -711,7 +711,9 @@ public static class Scenes
 		Transform w = Obj("World").transform;
 
 		// Doors in the wall line, hinged on their west edge, with the keypad east of them
-		WorldDoor("LevelDoor", w, 201, -7.45f).loadLevelOnUse = 2;
+		Door levelDoor = WorldDoor("LevelDoor", w, 201, -7.45f);
+		levelDoor.loadLevelOnUse = 2;
+		levelDoor.canBeUsedInEndgame = true;
 		Door attic = WorldDoor("AtticDoor", w, 202, -6.35f);
 		attic.loadLevelOnUse = 7;
 		attic.loadLevelDoorTransition = 3;

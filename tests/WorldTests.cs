@@ -1,4 +1,3 @@
-using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,7 +18,8 @@ public class WorldTests : GameTest
 	/// <summary>Puts the player a little way off the object, looking at it along the yaw, as the game's teleports place it.</summary>
 	static void StandBy(string name, float yaw, float distance = 1.8f)
 	{
-		Vector3 target = Host.Find(name).GetComponent<Collider>().bounds.min / 2 + Host.Find(name).GetComponent<Collider>().bounds.max / 2;
+		Bounds box = Host.Find(name).GetComponent<Collider>().bounds;
+		Vector3 target = (box.min + box.max) / 2;
 		Quaternion turn = Quaternion.Euler(0, yaw, 0);
 		// a hair to the left, so the object is seen on the right half of the screen, away from the joystick
 		Vector3 spot = target - turn * Vector3.forward * distance - turn * Vector3.right * 0.02f;
@@ -108,14 +108,15 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void LockedDoorsRefuseMonstersBreakOnlyUnlockedOnesAndTheEndgameIgnoresPlainDoors()
+	public void LockedDoorsRefuseMonstersBreakOnlyUnlockedOnesAndTheEndgameTakesOnlyItsDoors()
 	{
 		Play();
 		Use("CodeDoor");
 		Assert.Equal("Locked", Prompt);
 		Monster("PlainDoor");
 		Monster("KeyDoor");
-		Host.Wait(10.5f);
+		// ten seconds of pushing, then the camera's shake dies down
+		Host.Wait(12);
 		Assert.Null(Host.Find("PlainDoor"));
 		Assert.NotNull(Host.Find("DoorDebris(Clone)"));
 		Assert.NotNull(Host.Find("KeyDoor"));
@@ -123,6 +124,8 @@ public class WorldTests : GameTest
 		Player.isEndgame = true;
 		Use("KeyDoor");
 		Assert.DoesNotContain("KeyPrompt", Host.Show());
+		Use("LevelDoor");
+		Assert.True(Player.playerMoveComponent.movementLocked);
 		Assert.Empty(Engine.exceptions);
 	}
 
