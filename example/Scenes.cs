@@ -211,8 +211,11 @@ public static class Scenes
 		if (index == 10)
 			return;
 		Level(index);
-		WorldItems();
-		StoryObjects(index);
+		if (System.Array.IndexOf(pagesLevels, index) < 0)
+		{
+			WorldItems();
+			StoryObjects(index);
+		}
 		Presentation(index, secretLetter);
 	}
 
@@ -791,7 +794,7 @@ public static class Scenes
 		Item brokenShovel = WorldTemplate<Item>("Broken Shovel", 221, "Its handle is snapped.");
 		Item valveItem = WorldTemplate<Item>("Valve", 225, "A valve wheel.");
 		string[] keys = { "Skull", "Book", "Sun", "Pillar" };
-		if (index == 10)
+		if (index == 10 || System.Array.IndexOf(pagesLevels, index) >= 0)
 			return null;
 		Transform w = Obj("World").transform;
 
