@@ -12,6 +12,8 @@ public abstract class GameTest : IDisposable
 	protected void Start(int scene = 0)
 	{
 		PlayGamesPlatform.signInSucceeds = false;
+		// The same random draws every run, so a run that passes once passes always.
+		UnityEngine.Random.InitState(1);
 		Host.Start(dataFolder, scene);
 	}
 

@@ -165,8 +165,13 @@ public class PlayerTests : GameTest
 		Assert.InRange(Player.transform.eulerAngles.y, 5, turnAtDefault / 2);
 
 		Player.CameraShake(5, 0.3f);
-		Host.Wait(0.2f);
-		Assert.True(ShakeTilt > 0.01f);
+		float most = 0;
+		for (int i = 0; i < 18; i++)
+		{
+			Host.Wait(1f / 60);
+			most = Mathf.Max(most, ShakeTilt);
+		}
+		Assert.True(most > 0.02f);
 		Host.Wait(2.5f);
 		Assert.True(ShakeTilt < 0.001f);
 	}
