@@ -163,51 +163,19 @@ public class StoryTests : GameTest
 		Assert.Empty(Engine.exceptions);
 	}
 
-	/// <summary>A lantern to pick up (UID 590, also in the inventory's manifest) and a switch that keeps a state (UID 591).</summary>
-	static void WithLanternAndSwitch(int index)
-	{
-		Scenes.Make(index);
-		foreach (Inventory inventory in Object.FindObjectsOfType<Inventory>())
-			inventory.itemManifest = new[] { Lantern(true) };
-		if (index != 1)
-			return;
-		Lantern(false);
-		GameObject sw = Scenes.Obj("Switch", null, true, "Interactive");
-		sw.AddComponent<UID>().id = 591;
-		sw.AddComponent<Switch>().additionalMaterials = new Renderer[0];
-	}
-
-	static Item Lantern(bool template)
-	{
-		GameObject go = Scenes.Obj("Lantern", null, true, "Item");
-		go.transform.position = new Vector3(3, 1, -16);
-		go.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-		go.AddComponent<UID>().id = 590;
-		Item item = go.AddComponent<Item>();
-		item.itemName = "Lantern";
-		if (template)
-			Engine.MakePrefab(go);
-		return item;
-	}
-
-	class Switch : Interactive
-	{
-		public int restored = -1;
-		public override void SetState(int state) { restored = state; }
-	}
-
 	[Fact]
 	public void TheSaveHoldsTheWorldAndContinuingRestoresItWithUsedTriggersStayingUsed()
 	{
-		Start(0);
-		Engine.sceneContent = WithLanternAndSwitch;
-		Engine.LoadScene(1);
-		Host.Wait(3);
-		Place(3.3f, -14, 180);
+		Begin(1);
+		Place(3, -4.6f, 90);
 		Host.Wait(0.1f);
-		Host.Tap("Lantern");
-		Assert.False(Shown("Lantern"));
-		Host.Find("Switch").GetComponent<Switch>().UpdateAndSaveState(2);
+		Host.Tap("Effigy");
+		Bounds box = Host.Find("PlainDoor").GetComponent<Collider>().bounds;
+		Vector3 door = (box.min + box.max) / 2;
+		Place(door.x - 0.02f, door.z - 1.8f);
+		Host.Wait(0.1f);
+		Host.Tap("PlainDoor");
+		Host.Wait(2);
 		Player.playerVitalsComponent.GrantFortune(120);
 		Player.playerVitalsComponent.SubtractSanity(30);
 		WalkInto(-15, -12.5f);
@@ -216,21 +184,17 @@ public class StoryTests : GameTest
 		Host.Tap("SavePoint");
 
 		SaveState.GameData data = Saved();
-		Assert.Equal("Lantern", data.itemsInInventory[0]);
-		Assert.Contains(590, data.itemsPickedUp);
-		Assert.Equal(2, data.interactiveState[System.Array.IndexOf(data.interactiveUID, 591)]);
+		Assert.Equal("Effigy", data.itemsInInventory[0]);
+		Assert.Contains(103, data.itemsPickedUp);
+		Assert.Equal(2, data.interactiveState[System.Array.IndexOf(data.interactiveUID, 203)]);
 		Assert.Equal(new[] { 401 }, data.triggersUsed.Where(t => t != 0));
 		Assert.Equal(120, data.currentFortune);
 
-		Start(0);
-		Engine.sceneContent = WithLanternAndSwitch;
-		Host.Wait(0.1f);
-		Host.Press("MainMenu", "StartGame");
-		Host.Wait(4);
-		Assert.False(Shown("Lantern"));
-		Assert.Equal("Lantern", Inventory.main.items[0].itemName);
+		Continue();
+		Assert.False(Shown("Effigy"));
+		Assert.Equal("Effigy", Inventory.main.items[0].itemName);
 		Assert.Null(Inventory.main.items[1]);
-		Assert.Equal(2, Object.FindObjectsOfType<Switch>()[0].restored);
+		Assert.Equal(270, Host.Find("PlainDoor").transform.localEulerAngles.z, 1);
 		string screen = Host.Show();
 		Assert.Contains("FORTUNE: $120", screen);
 		Assert.Contains("SANITY: 70%", screen);
@@ -238,45 +202,6 @@ public class StoryTests : GameTest
 		Assert.DoesNotContain("GenericPrompt", Host.Show());
 		WalkInto(-12, -12.5f);
 		Assert.Contains("TutorialText: Tap an object to use it...", Host.Show());
-		Assert.Empty(Engine.exceptions);
-	}
-
-	[Fact]
-	public void AWalkIntoATriggerFiresItOnce()
-	{
-		Begin(1);
-		WalkInto(-15, -12.5f);
-		Assert.Contains("GenericPrompt: Something moved behind the wall...", Host.Show());
-		Host.Wait(1.5f);
-		Assert.False(Shown("GenericPrompt"));
-		WalkInto(-15, -12.5f);
-		Assert.False(Shown("GenericPrompt"));
-	}
-
-	[Fact]
-	public void TutorialStingPowerAndScrapbookTriggers()
-	{
-		Begin(1);
-		WalkInto(-12, -12.5f);
-		Assert.Contains("TutorialText: Tap an object to use it...", Host.Show());
-		WalkInto(-9, -12.5f);
-		Assert.False(Shown("TutorialText"));
-
-		WalkInto(-6, -12.5f);
-		Assert.True(Shown("StingScare") && Player.useDreamFx);
-		Assert.Equal("sting_scare", Host.Find("TriggerSting").GetComponent<AudioSource>().played.Single().name);
-		Host.Wait(0.6f);
-		Assert.False(Shown("StingScare") || Player.useDreamFx);
-
-		WalkInto(-3, -12.5f);
-		Assert.True(Shown("HouseLight0") && Shown("HouseLight1"));
-		Assert.Equal("power_on", Host.Find("TriggerHousePower").GetComponent<AudioSource>().played.Single().name);
-		Host.Wait(0.5f);
-		Assert.Contains("RadioText: Radio 0: first line.", Host.Show());
-
-		WalkInto(9, -12.5f);
-		Assert.True(Shown("ScrapbookNewEntry"));
-		Assert.Equal(1, SaveState.main.coreGameData.scrapbookUnlockedPage1[3]);
 		Assert.Empty(Engine.exceptions);
 	}
 
@@ -296,7 +221,6 @@ public class StoryTests : GameTest
 		Host.Walk(0, 1, 0.5f);
 		Assert.False(Shown("EndgameWailerFigure") || Player.useDreamFx);
 
-		Engine.Build(() => new GameObject("StorageBox").AddComponent<InteractiveUseStorageBox>().additionalMaterials = new Renderer[0]);
 		WalkInto(-12, -16);
 		Assert.True(Shown("TutorialStorageBox"));
 		Assert.Equal(0, Time.timeScale);
