@@ -206,6 +206,45 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
+	public void AWalkIntoATriggerFiresItOnce()
+	{
+		Begin(1);
+		WalkInto(-15, -12.5f);
+		Assert.Contains("GenericPrompt: Something moved behind the wall...", Host.Show());
+		Host.Wait(1.5f);
+		Assert.False(Shown("GenericPrompt"));
+		WalkInto(-15, -12.5f);
+		Assert.False(Shown("GenericPrompt"));
+	}
+
+	[Fact]
+	public void TutorialStingPowerAndScrapbookTriggers()
+	{
+		Begin(1);
+		WalkInto(-12, -12.5f);
+		Assert.Contains("TutorialText: Tap an object to use it...", Host.Show());
+		WalkInto(-9, -12.5f);
+		Assert.False(Shown("TutorialText"));
+
+		WalkInto(-6, -12.5f);
+		Assert.True(Shown("StingScare") && Player.useDreamFx);
+		Assert.Equal("sting_scare", Host.Find("TriggerSting").GetComponent<AudioSource>().played.Single().name);
+		Host.Wait(0.6f);
+		Assert.False(Shown("StingScare") || Player.useDreamFx);
+
+		WalkInto(-3, -12.5f);
+		Assert.True(Shown("HouseLight0") && Shown("HouseLight1"));
+		Assert.Equal("power_on", Host.Find("TriggerHousePower").GetComponent<AudioSource>().played.Single().name);
+		Host.Wait(0.5f);
+		Assert.Contains("RadioText: Radio 0: first line.", Host.Show());
+
+		WalkInto(9, -12.5f);
+		Assert.True(Shown("ScrapbookNewEntry"));
+		Assert.Equal(1, SaveState.main.coreGameData.scrapbookUnlockedPage1[3]);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
 	public void SaveRevealEndgameWailerAndStorageTutorialZones()
 	{
 		Begin(1);
