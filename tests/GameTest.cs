@@ -9,6 +9,18 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string dataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+	protected static PlayerController Player { get { return PlayerController.main; } }
+
+	/// <summary>Puts the player at a spot of the room facing yaw, as the game's own teleports do.</summary>
+	protected static void Place(float x, float z, float yaw = 0)
+	{
+		Player.GetComponent<CharacterController>().enabled = false;
+		Player.transform.position = new Vector3(x, 1, z);
+		Player.transform.eulerAngles = new Vector3(0, yaw, 0);
+		Player.playerLookComponent.SetRotation(new Vector3(0, yaw, 0));
+		Player.GetComponent<CharacterController>().enabled = true;
+	}
+
 	protected void Start(int scene = 0)
 	{
 		PlayGamesPlatform.signInSucceeds = false;

@@ -7,19 +7,13 @@ using Xunit;
 /// <summary>Pick-ups, the inventory panel, the storage box and the items used on the HUD with their power-ups.</summary>
 public class ItemTests : GameTest
 {
-	static PlayerController Player { get { return PlayerController.main; } }
 	static SaveState.GameData Data { get { return SaveState.main.coreGameData; } }
 	static string[] Slots { get { return Inventory.main.items.Select(i => i == null ? null : i.itemName).ToArray(); } }
 
 	/// <summary>Stands the player before an object of the item shelf (x 5), facing it, and taps it.</summary>
 	static void Take(string name)
 	{
-		float z = Host.Find(name).transform.position.z + 0.4f;
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(3, 1, z);
-		Player.transform.eulerAngles = new Vector3(0, 90, 0);
-		Player.playerLookComponent.SetRotation(new Vector3(0, 90, 0));
-		Player.GetComponent<CharacterController>().enabled = true;
+		Place(3, Host.Find(name).transform.position.z + 0.4f, 90);
 		Host.Tap(name);
 	}
 

@@ -6,18 +6,6 @@ using Xunit;
 /// <summary>The player rig in a level: its start, the joystick, the look and the tap.</summary>
 public class PlayerTests : GameTest
 {
-	static PlayerController Player { get { return PlayerController.main; } }
-
-	/// <summary>Puts the player at a spot of the room, as the game's own teleports do.</summary>
-	static void Place(float x, float z, float yaw = 0)
-	{
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(x, 1, z);
-		Player.transform.eulerAngles = new Vector3(0, yaw, 0);
-		Player.playerLookComponent.SetRotation(new Vector3(0, yaw, 0));
-		Player.GetComponent<CharacterController>().enabled = true;
-	}
-
 	static float ShakeTilt { get { return Vector3.Distance(Player.cameraTransform.localRotation * Vector3.forward, Vector3.forward); } }
 
 	static bool InCloset { get { return Player.currentCloset != null; } }

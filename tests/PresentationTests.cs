@@ -11,20 +11,11 @@ public class PresentationTests : GameTest
 {
 	readonly List<int> loaded = new List<int>();
 
-	static PlayerController Player { get { return PlayerController.main; } }
 	static string TextOf(string name) { return Host.Find(name).GetComponent<Text>().text; }
 	static AudioSource Audio(string name) { return Host.Find(name).GetComponent<AudioSource>(); }
 	static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
 
 	void Track() { SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.buildIndex); }
-
-	/// <summary>Puts the player at a spot of the room facing +z, as the game's own teleports do.</summary>
-	static void Place(float x, float z)
-	{
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(x, 1, z);
-		Player.GetComponent<CharacterController>().enabled = true;
-	}
 
 	[Fact]
 	public void APagesRunFindsEightPagesByTappingAndReportsItsTime()

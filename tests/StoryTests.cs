@@ -7,17 +7,6 @@ using Xunit;
 /// <summary>The closet, the security tablet, saving and continuing, the level's triggers and the radio.</summary>
 public class StoryTests : GameTest
 {
-	static PlayerController Player { get { return PlayerController.main; } }
-
-	static void Place(float x, float z, float yaw = 0)
-	{
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(x, 1, z);
-		Player.transform.eulerAngles = new Vector3(0, yaw, 0);
-		Player.playerLookComponent.SetRotation(new Vector3(0, yaw, 0));
-		Player.GetComponent<CharacterController>().enabled = true;
-	}
-
 	/// <summary>Stands the player just on the spawn's side of the zone at (x, z) and walks in.</summary>
 	static void WalkInto(float x, float z)
 	{

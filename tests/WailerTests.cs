@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>The wailer of the level and the player's sanity.</summary>
 public class WailerTests : GameTest
 {
-	static PlayerController Player { get { return PlayerController.main; } }
 	static Wailer Wailer { get { return AiController.ai.wailer; } }
 
 	/// <summary>Wakes the wailer at a spot of the room, as the valve does.</summary>
@@ -14,13 +13,6 @@ public class WailerTests : GameTest
 	{
 		Wailer.transform.position = new Vector3(x, 0, z);
 		AiController.ai.ActivateWailer();
-	}
-
-	static void Place(float x, float z)
-	{
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(x, 1, z);
-		Player.GetComponent<CharacterController>().enabled = true;
 	}
 
 	static float Sanity { get { return Player.playerVitalsComponent.currentSanity; } }

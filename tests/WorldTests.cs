@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>The world's objects in the level: doors, keypad, drawers, lever, light, quests and letters.</summary>
 public class WorldTests : GameTest
 {
-	static PlayerController Player { get { return PlayerController.main; } }
-
 	/// <summary>Starts a run in level 1, past its fade-in.</summary>
 	void Play()
 	{
@@ -23,11 +21,7 @@ public class WorldTests : GameTest
 		Quaternion turn = Quaternion.Euler(0, yaw, 0);
 		// a hair to the left, so the object is seen on the right half of the screen, away from the joystick
 		Vector3 spot = target - turn * Vector3.forward * distance - turn * Vector3.right * 0.02f;
-		Player.GetComponent<CharacterController>().enabled = false;
-		Player.transform.position = new Vector3(spot.x, 1, spot.z);
-		Player.transform.eulerAngles = new Vector3(0, yaw, 0);
-		Player.playerLookComponent.SetRotation(new Vector3(0, yaw, 0));
-		Player.GetComponent<CharacterController>().enabled = true;
+		Place(spot.x, spot.z, yaw);
 	}
 
 	/// <summary>Walks up to the object and taps it.</summary>
