@@ -1014,7 +1014,7 @@ public static class Scenes
 		LevelController level = Object.FindObjectsOfType<LevelController>()[0];
 		Transform root = Obj("Story").transform;
 
-		InteractiveSaveGame save = Touchable<InteractiveSaveGame>("SavePoint", root, 420, new Vector3(0, 1, -16), new Vector3(0.8f, 1, 0.5f));
+		InteractiveSaveGame save = WorldThing<InteractiveSaveGame>("SavePoint", root, 420, 0, 1, -16, new Vector3(0.8f, 1, 0.5f));
 		save.interactSound = Clip("save_touch", 0.5f);
 
 		if (index != 13)
@@ -1086,20 +1086,6 @@ public static class Scenes
 		Zone("VaultZoneOut", root, 15, -13).AddComponent<TriggerSetInVault>().setTo = false;
 		Zone("VaultZoneIn", root, 15, -15).AddComponent<TriggerSetInVault>().setTo = true;
 		StoryTrigger<TriggerLockVault>("TriggerLockVault", root, 431, 15, -17).vault = vault;
-	}
-
-	/// <summary>A tappable object of the level: tagged, with its UID, box, glow and sound.</summary>
-	static T Touchable<T>(string name, Transform parent, int uid, Vector3 position, Vector3 size) where T : Interactive, new()
-	{
-		GameObject go = Obj(name, parent, true, "Interactive");
-		go.transform.position = position;
-		go.AddComponent<BoxCollider>().size = size;
-		go.AddComponent<MeshRenderer>();
-		go.AddComponent<AudioSource>();
-		go.AddComponent<UID>().id = uid;
-		T t = go.AddComponent<T>();
-		t.additionalMaterials = new Renderer[0];
-		return t;
 	}
 
 	/// <summary>A camera on the wall looking into the room: its view (off until chosen), sweep and sound.</summary>
