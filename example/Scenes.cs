@@ -674,15 +674,8 @@ public static class Scenes
 	/// <summary>A closet to hide in, out of the clear middle of the room; its door faces -z.</summary>
 	static InteractiveCloset Closet(Transform parent, Vector3 position)
 	{
-		GameObject go = Obj("Closet", parent, true, "Interactive");
-		go.transform.position = position;
-		go.AddComponent<BoxCollider>().size = new Vector3(1.2f, 2, 1);
-		go.AddComponent<MeshRenderer>();
-		go.AddComponent<UID>().id = 9001;
-		InteractiveCloset closet = go.AddComponent<InteractiveCloset>();
-		closet.audioSource = go.AddComponent<AudioSource>();
-		closet.interactSound = Clip("closet_touch", 0.2f);
-		closet.additionalMaterials = new Renderer[0];
+		InteractiveCloset closet = WorldThing<InteractiveCloset>("Closet", parent, 9001, position.x, position.y, position.z, new Vector3(1.2f, 2, 1));
+		GameObject go = closet.gameObject;
 		closet.anim = go.AddComponent<Animation>();
 		closet.startingClip = closet.anim.clip = new AnimationClip { name = "idle" };
 		closet.handObjects = new[] { Obj("ClosetHands", go.transform, false) };
@@ -718,15 +711,7 @@ public static class Scenes
 		second.name = "Adrenaline2";
 		second.transform.position = new Vector3(5, 1.3f, 6);
 
-		GameObject go = Obj("StorageBox", null, true, "Interactive");
-		go.transform.position = new Vector3(5, 0.9f, 7.5f);
-		go.AddComponent<BoxCollider>().size = new Vector3(1, 0.6f, 0.8f);
-		go.AddComponent<MeshRenderer>();
-		go.AddComponent<UID>().id = 120;
-		InteractiveUseStorageBox box = go.AddComponent<InteractiveUseStorageBox>();
-		box.audioSource = go.AddComponent<AudioSource>();
-		box.interactSound = Clip("storage_box_touch", 0.3f);
-		box.additionalMaterials = new Renderer[0];
+		WorldThing<InteractiveUseStorageBox>("StorageBox", null, 120, 5, 0.9f, 7.5f, new Vector3(1, 0.6f, 0.8f));
 	}
 
 	/// <summary>A carried item (UID 102 on): use items of each HUD type, the Sani-T granting sanity, the four major keys and a plain key.</summary>
