@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip started, by Play or PlayOneShot, for a run to read back.</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();

@@ -77,7 +77,6 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.timeAsDouble += Time.deltaTime;
 

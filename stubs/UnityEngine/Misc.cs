@@ -12,7 +12,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float unscaledDeltaTime;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static double timeAsDouble;
@@ -21,14 +20,14 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = 0;
+			deltaTime = 0;
 			timeScale = 1;
 			timeAsDouble = 0;
 			frameCount = 0;
 		}
 	}
 
-	public enum KeyCode { None, E, P, Space, LeftShift, Tab, Escape }
+	public enum KeyCode { None, E, P, Space, LeftShift, Tab }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -109,7 +108,7 @@ namespace UnityEngine
 		public static int height = 1080;
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorLockMode { None, Locked }
 
 	public static class Cursor
 	{
@@ -201,7 +200,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

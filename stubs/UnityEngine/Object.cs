@@ -172,8 +172,6 @@ namespace UnityEngine
 					Engine.RefreshBehaviour(m);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -65,10 +65,10 @@ namespace UnityEngine
 		public bool isGrounded { get; private set; }
 
 		/// <summary>Moves the transform; a move down stops on top of the first solid collider below.</summary>
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			if (!Live)
-				return CollisionFlags.None;
+				return;
 			isGrounded = false;
 			transform.position += new Vector3(motion.x, 0, motion.z);
 			if (motion.y > 0)
@@ -87,13 +87,8 @@ namespace UnityEngine
 				transform.position -= new Vector3(0, Math.Max(drop, 0), 0);
 				isGrounded = floor > float.MinValue && bounds.min.y - floor <= 0.01f;
 			}
-			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
-
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
-	public class Rigidbody : Component { }
 
 	public struct RaycastHit
 	{

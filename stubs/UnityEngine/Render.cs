@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
 		public Color backgroundColor;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -41,8 +40,6 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class RenderTexture : Texture { }
 	public class Sprite : Object { }
-
-	public class Shader : Object { }
 
 	public class Material : Object
 	{
@@ -84,28 +81,20 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
 
-	public class Light : Behaviour
-	{
-		public float intensity = 1;
-		public Color color = Color.white;
-	}
+	public class Light : Behaviour { }
 
 	public class ParticleSystem : Component
 	{
 		public int playCount;
-		public bool isPlaying { get; private set; }
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { isPlaying = true; playCount++; }
-		public void Stop() { isPlaying = false; }
+		public void Play(bool withChildren) { playCount++; }
 	}
 
 	public class Animator : Behaviour
 	{
 		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public readonly List<string> triggers = new List<string>();
-		public float speed = 1;
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0; }
 		public void SetTrigger(string name) { triggers.Add(name); }
@@ -117,11 +106,10 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public string lastPlayed;
-		public bool isPlaying { get; private set; }
-		public bool Play() { lastPlayed = clip?.name; isPlaying = true; return true; }
-		public bool Play(string animation) { lastPlayed = animation; isPlaying = true; return true; }
+		public bool Play() { lastPlayed = clip?.name; return true; }
+		public bool Play(string animation) { lastPlayed = animation; return true; }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	public struct Keyframe

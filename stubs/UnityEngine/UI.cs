@@ -27,14 +27,13 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public bool raycastTarget = true;
-		/// <summary>The alpha the last CrossFadeAlpha faded to, and over how long.</summary>
-		public float crossFadeAlpha = 1, crossFadeDuration;
+		/// <summary>The alpha the last CrossFadeAlpha faded to.</summary>
+		public float crossFadeAlpha = 1;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
 		{
 			crossFadeAlpha = alpha;
-			crossFadeDuration = duration;
 		}
 	}
 
@@ -42,10 +41,7 @@ namespace UnityEngine.UI
 	{
 		public Sprite sprite;
 		public Sprite overrideSprite;
-		public float fillAmount = 1;
 	}
-
-	public class RawImage : Graphic { }
 
 	public class Text : Graphic
 	{
@@ -54,14 +50,13 @@ namespace UnityEngine.UI
 
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color normalColor;
 	}
 
 	public class Selectable : Behaviour
 	{
 		public ColorBlock colors;
 		public Graphic targetGraphic;
-		public bool interactable = true;
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 	}
 
@@ -93,11 +88,6 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-	}
-
-	public class Toggle : Selectable
-	{
-		public bool isOn;
 	}
 }
 
