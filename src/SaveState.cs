@@ -173,6 +173,11 @@ public class SaveState : MonoBehaviour
             if(PlayerController.main != null)
                 PlayerController.main.CollectedSaveData(coreGameData);
         }
+        else
+        {
+            // A run that starts without a save records the level it starts in.
+            coreGameData.currentLevel = SceneManager.GetActiveScene().buildIndex;
+        }
     }
 
     /// <summary>

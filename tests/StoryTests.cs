@@ -153,6 +153,21 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
+	public void ANewGameSavesTheLevelItStartedInAndContinuingReturnsThere()
+	{
+		Start(0);
+		Host.Wait(0.1f);
+		Host.Press("MainMenu", "StartGame");
+		Host.Wait(4);
+		WalkInto(-15, -16);
+		Assert.Equal(13, Saved().currentLevel);
+
+		Continue();
+		Assert.Equal(13, SceneManager.GetActiveScene().buildIndex);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
 	public void TheSaveHoldsTheWorldAndContinuingRestoresItWithUsedTriggersStayingUsed()
 	{
 		Begin(1);
@@ -366,5 +381,18 @@ public class StoryTests : GameTest
 		Host.Wait(7);
 		Assert.False(Shown("RadioText"));
 		Assert.Empty(Host.Find("RadioSource").GetComponent<AudioSource>().played);
+	}
+
+	[Fact]
+	public void TheFirstChatPlaysWhenTheLevelDoorLeadsIntoLevelTwo()
+	{
+		Begin(13);
+		Place(-7.47f, 8, 0);
+		Host.Wait(0.1f);
+		Host.Tap("LevelDoor");
+		Host.Wait(4.5f);
+		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+		Host.Wait(1.7f);
+		Assert.Contains("RadioText: Radio 24: first line.", Host.Show());
 	}
 }
