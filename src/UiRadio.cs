@@ -34,8 +34,19 @@ public class UiRadio : MonoBehaviour
 
 	private void Start()
 	{
-		// Only the scene with build index 2 starts chunk 24 one second after loading.
-		if (SceneManager.GetActiveScene().buildIndex == 2)
+		SceneManager.sceneLoaded += OnSceneLoaded;
+		OnSceneLoaded(SceneManager.GetActiveScene(), LoadSceneMode.Single);
+	}
+
+	private void OnDestroy()
+	{
+		SceneManager.sceneLoaded -= OnSceneLoaded;
+	}
+
+	void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+	{
+		// Every load of the scene with build index 2 starts chunk 24 one second after loading.
+		if (scene.buildIndex == 2)
 		{
 			StartCoroutine(FirstChat());
 		}

@@ -190,6 +190,8 @@ namespace UnityEngine
 					m.live = false;
 					Send(m, "OnDisable");
 				}
+				if (m.awoken)
+					Send(m, "OnDestroy");
 				m.StopAllCoroutines();
 				behaviours.Remove(m);
 			}
