@@ -75,6 +75,8 @@ public class PlayerController : MonoBehaviour
         // GameSettings.main must already exist by Start. The cap is read only here, so a later
         // change to the setting needs this assignment run again.
         Application.targetFrameRate = GameSettings.main.settingFpsCap30 ? 30 : 60;
+        // Lens flares are on only at quality level 2 and above.
+        cameraTransform.GetComponent<FlareLayer>().enabled = (QualitySettings.GetQualityLevel() > 1);
     }
 
     public void LeaveCloset()

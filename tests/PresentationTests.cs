@@ -294,6 +294,19 @@ public class PresentationTests : GameTest
 	}
 
 	[Fact]
+	public void ALevelStartsWithoutLensFlaresWhenTheMenuSavedLowGraphics()
+	{
+		Start(0);
+		Host.Wait(0.1f);
+		Host.Press("MainMenu", "GotoSettings");
+		Host.Press("SettingsMenu", "UpdateValue_Graphics", "0");
+		Host.Press("MainMenu", "GotoMain");
+		Host.Press("MainMenu", "StartGame");
+		Host.Wait(4);
+		Assert.False(Player.cameraTransform.GetComponent<FlareLayer>().enabled);
+	}
+
+	[Fact]
 	public void EveryObjectOfALevelHasItsUidAndOneWithoutIsLoggedByName()
 	{
 		Start(13);
