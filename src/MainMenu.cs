@@ -186,7 +186,7 @@ public class MainMenu : MonoBehaviour
     public void GotoSettings()
     {
         settingsUp = true;
-        settings.SetSliders();
+        settings.LoadValues();
         mainSource.PlayOneShot(clickSound);
         mainMenu.SetActive(false);
         settingsMenu.SetActive(true);

@@ -48,7 +48,7 @@ public class UiSettings : MonoBehaviour {
 
         // Runs after loading so the sliders and labels show the stored values when the panel
         // opens.
-        SetSliders();
+        LoadValues();
         UpdateSettingsText();
     }
 

@@ -157,6 +157,18 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheSettingsPanelsVolumeSliderShowsTheSavedVolume()
+	{
+		StartMenu();
+		Host.Press("MainMenu", "GotoSettings");
+		Host.Press("SettingsMenu", "UpdateValue_Volume", "0.35");
+		Host.Press("MainMenu", "GotoMain");
+		StartMenu();
+		Host.Press("MainMenu", "GotoSettings");
+		Assert.Equal(0.35f, Host.Find("VolumeSlider").GetComponent<Slider>().value);
+	}
+
+	[Fact]
 	public void DeletingTheSaveReturnsToTheMainPanelAndStartsANewGame()
 	{
 		WriteFile("gamesave.dat", new SaveState.GameData { currentLevel = 1 });
