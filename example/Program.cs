@@ -1,4 +1,4 @@
-// The start of the game: sets the data folder, loads the main menu and plays the player's actions read from standard input, one a line.
+// The start of the game: sets the data folder, loads the main menu (and then a given scene) and plays the player's actions read from standard input, one a line.
 using System;
 using System.Globalization;
 using UnityEngine.SceneManagement;
@@ -7,7 +7,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Host.Start(args.Length > 0 ? args[0] : "data");
+		Host.Start(args.Length > 0 ? args[0] : "data", args.Length > 1 ? int.Parse(args[1]) : 0);
 		SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene " + scene.buildIndex + " loaded]");
 		string line;
 		while ((line = Console.ReadLine()) != null)
