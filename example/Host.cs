@@ -41,7 +41,7 @@ public static class Host
 	public static void Press(string objectName, string method, string argument = null)
 	{
 		GameObject go = Find(objectName) ?? throw new ArgumentException("No active object named " + objectName);
-		foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+		foreach (Component m in go.GetComponents<Component>())
 		{
 			MethodInfo mi = m.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
 			if (mi == null)
