@@ -398,7 +398,10 @@ public static class Scenes
 		ui.uiTutorialWailer = Tutorial("TutorialWailer", c, "Don't look at it for long.");
 		ui.uiTutorialStorageBox = Tutorial("TutorialStorageBox", c, "Keep what you don't carry in the storage box.");
 		ui.uiTutorialInventory = Tutorial("TutorialInventory", c, "Open the inventory to use your items.");
-		ui.uiTutorialCamera = Tutorial("TutorialCamera", c, "Swipe to look around.");
+		// The camera tutorial is a hint by the tablet button, so taps still reach the world.
+		Text cameraHint = Label("TutorialCamera", c, "Tap the tablet to see the cameras.", false);
+		cameraHint.raycastTarget = false;
+		ui.uiTutorialCamera = cameraHint.gameObject;
 		ui.uiLoading = Label("Loading", c, "LOADING...", false).gameObject;
 		ui.debugText = Label("DebugText", c);
 		ui.debugText2 = Label("DebugText2", c);
@@ -551,15 +554,10 @@ public static class Scenes
 		UiSettings s = UiObj("Settings", parent).AddComponent<UiSettings>();
 		s.uiSettingsPanel = Picture("SettingsPanel", s.transform, false, 960, 540, 1920, 1080).gameObject;
 		Transform p = s.uiSettingsPanel.transform;
-		s.sliderGraphics = UiObj("SliderGraphics", p).AddComponent<Slider>();
-		s.sliderGraphics.maxValue = 3;
-		s.sliderVolume = UiObj("SliderVolume", p).AddComponent<Slider>();
-		s.sliderBrightness = UiObj("SliderBrightness", p).AddComponent<Slider>();
-		s.sliderBrightness.minValue = 0.5f;
-		s.sliderBrightness.maxValue = 1.5f;
-		s.sliderSensitivity = UiObj("SliderSensitivity", p).AddComponent<Slider>();
-		s.sliderSensitivity.minValue = 0.2f;
-		s.sliderSensitivity.maxValue = 2;
+		s.sliderGraphics = SettingSlider("SliderGraphics", p, 0, 3, 2, s.UpdateValue_Graphics);
+		s.sliderVolume = SettingSlider("SliderVolume", p, 0, 1, 1, s.UpdateValue_Volume);
+		s.sliderBrightness = SettingSlider("SliderBrightness", p, 0.5f, 1.5f, 1, s.UpdateValue_Brightness);
+		s.sliderSensitivity = SettingSlider("SliderSensitivity", p, 0.1f, 2, 0.8f, s.UpdateValue_Sensitivity);
 		s.sliderValueGraphics = Label("GraphicsValue", p);
 		s.sliderValueVolume = Label("VolumeValue", p);
 		s.sliderValueBrightness = Label("BrightnessValue", p);
@@ -698,12 +696,15 @@ public static class Scenes
 	static readonly string[] carriedItemNames = { "Sani-T", "Effigy", "Security Scanner", "Adrenaline", "Protector", "Motion Tracker", "Noise Maker", "Skull Key", "Book Key", "Sun Key", "Pillar Key", "Old Key" };
 	static readonly Item.UseItemType[] carriedItemUses = { Item.UseItemType.SaniT, Item.UseItemType.Effigy, Item.UseItemType.SecurityScan, Item.UseItemType.Adrenaline, Item.UseItemType.Protector, Item.UseItemType.MotionTracker, Item.UseItemType.NoiseMaker };
 
-	/// <summary>The pickups on a shelf along x 5 (z -7 to 6, chest high), reached from x 3.5, and the storage box on a stand at its end.</summary>
+	/// <summary>The pickups on a shelf along x 5 (z -8 to 6, chest high), reached from x 3.5, and the storage box on a stand at its end.</summary>
 	static void WorldItems()
 	{
 		ItemTreasure coins = Pickup<ItemTreasure>("Gold Coins", 101, "A handful of old coins.");
 		coins.addToInventory = false;
 		coins.transform.position = new Vector3(5, 1.3f, -7);
+		ItemTablet tablet = Pickup<ItemTablet>("Security Tablet", 115, "It shows the security cameras.");
+		tablet.addToInventory = false;
+		tablet.transform.position = new Vector3(5, 1.3f, -8);
 		for (int i = 0; i < carriedItemNames.Length; i++)
 			CarriedItem(i).transform.position = new Vector3(5, 1.3f, -6 + i);
 		Item second = CarriedItem(3);
@@ -785,7 +786,8 @@ public static class Scenes
 
 		// Doors in the wall line, hinged on their west edge, with the keypad east of them
 		Door levelDoor = WorldDoor("LevelDoor", w, 201, -7.45f);
-		levelDoor.loadLevelOnUse = 2;
+		// The Great Hall's level door leads on to the vault level.
+		levelDoor.loadLevelOnUse = index == 2 ? 9 : 2;
 		levelDoor.canBeUsedInEndgame = true;
 		Door attic = WorldDoor("AtticDoor", w, 202, -6.35f);
 		attic.loadLevelOnUse = 7;
@@ -1006,7 +1008,7 @@ public static class Scenes
 			Object.FindObjectsOfType<SecurityController>()[0].cameras = new[]
 			{
 				StoryCamera("SecurityCameraHall", root, "HALL", SecurityCamera.CameraState.Active, new Vector3(-16, 3, -17.5f), true),
-				StoryCamera("SecurityCameraCellar", root, "CELLAR", SecurityCamera.CameraState.Broken, new Vector3(16, 3, -17.5f), false)
+				StoryCamera("SecurityCameraCellar", root, "CELLAR", index == 2 ? SecurityCamera.CameraState.Disabled : SecurityCamera.CameraState.Broken, new Vector3(16, 3, -17.5f), false)
 			};
 
 		// The first row, at z -12.5, is walked into from the spawn's side.
