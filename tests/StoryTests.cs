@@ -155,10 +155,8 @@ public class StoryTests : GameTest
 	[Fact]
 	public void ANewGameSavesTheLevelItStartedInAndContinuingReturnsThere()
 	{
-		Start(0);
-		Host.Wait(0.1f);
-		Host.Press("MainMenu", "StartGame");
-		Host.Wait(4);
+		// With no save yet, PLAY starts a new game in 13.
+		Continue();
 		WalkInto(-15, -16);
 		Assert.Equal(13, Saved().currentLevel);
 
