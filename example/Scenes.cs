@@ -397,11 +397,9 @@ public static class Scenes
 		ui.uiTutorialSecurity = Tutorial("TutorialSecurity", c, "The tablet shows the house's cameras.");
 		ui.uiTutorialWailer = Tutorial("TutorialWailer", c, "Don't look at it for long.");
 		ui.uiTutorialStorageBox = Tutorial("TutorialStorageBox", c, "Keep what you don't carry in the storage box.");
-		ui.uiTutorialInventory = Tutorial("TutorialInventory", c, "Open the inventory to use your items.");
-		// The camera tutorial is a hint by the tablet button, so taps still reach the world.
-		Text cameraHint = Label("TutorialCamera", c, "Tap the tablet to see the cameras.", false);
-		cameraHint.raycastTarget = false;
-		ui.uiTutorialCamera = cameraHint.gameObject;
+		// No script hides the inventory and camera tutorials, so they are hints that let taps reach the world.
+		ui.uiTutorialInventory = Hint("TutorialInventory", c, "Open the inventory to use your items.");
+		ui.uiTutorialCamera = Hint("TutorialCamera", c, "Tap the tablet to see the cameras.");
 		ui.uiLoading = Label("Loading", c, "LOADING...", false).gameObject;
 		ui.debugText = Label("DebugText", c);
 		ui.debugText2 = Label("DebugText2", c);
@@ -438,6 +436,13 @@ public static class Scenes
 		Label(name + "Text", panel.transform, text);
 		MakeButton(name + "Close", panel.transform, true, 960, 200, 300, 120);
 		return panel;
+	}
+
+	static GameObject Hint(string name, Transform parent, string text)
+	{
+		Text hint = Label(name, parent, text, false);
+		hint.raycastTarget = false;
+		return hint.gameObject;
 	}
 
 	static UiVitals VitalsUi(Transform parent)
@@ -726,6 +731,7 @@ public static class Scenes
 			key.isMajorKeyBook = name == "Book Key";
 			key.isMajorKeySun = name == "Sun Key";
 			key.isMajorKeyPillar = name == "Pillar Key";
+			key.saveOnPickup = key.isMajorKeySkull;
 			return key;
 		}
 		Item item = Pickup<Item>(name, 102 + i, "Use it when in need.");
@@ -799,12 +805,15 @@ public static class Scenes
 		DoorCode keypad = WorldThing<DoorCode>("Keypad", w, 206, -2.3f, 1.3f, 9.75f, new Vector3(0.3f, 0.4f, 0.1f));
 		keypad.doorCode = new[] { 1, 9, 8, 7 };
 		keypad.useDoor = codeDoor;
-		WorldItem<ItemKey>("BrassKey", w, brassKey, -4.15f, 1, 6);
+		// In the tutorial level (13) the brass key clears the tutorial prompt and shows the inventory tutorial.
+		ItemKey brass = WorldItem<ItemKey>("BrassKey", w, brassKey, -4.15f, 1, 6);
+		brass.tutorialClearPrompt = brass.itemTutorialOnPickup = index == 13;
 
 		// A drawer and a cabinet each holding an item, a lever with its trigger, a hanging light
 		Drawer drawer = WorldThing<Drawer>("Drawer", w, 210, -7.4f, 0.8f, 7, new Vector3(0.8f, 0.3f, 0.6f));
 		drawer.openAmount = new Vector3(-7, 0.8f, 7);
 		drawer.toggleItems = new Item[] { WorldItem<Item>("Lighter", drawer.transform, lighter, 0, 0.25f, 0) };
+		drawer.tutorialDisplayPickup = index == 13;
 		WorldSounds(drawer, out drawer.openSound, out drawer.closeSound);
 		DrawerSwing cabinet = WorldThing<DrawerSwing>("Cabinet", w, 212, -7.25f, 1.2f, 5.2f, new Vector3(0.05f, 0.6f, 0.6f));
 		cabinet.GetComponent<BoxCollider>().center = new Vector3(0, 0, 0.3f);
@@ -1032,6 +1041,7 @@ public static class Scenes
 		radio.talkIndex = 5;
 		radio.unlockScrapbookPage = 0;
 		radio.unlockScrapbookObject = 2;
+		radio.unlockBreakingAndEnteringAchievement = index == 5;
 		TriggerDreamSequence dream = StoryTrigger<TriggerDreamSequence>("TriggerDream", root, 407, 6, -12.5f);
 		dream.talkIndex = 6;
 		dream.activateSound = Clip("dream_start", 1);
@@ -1041,6 +1051,7 @@ public static class Scenes
 		wall.transform.position = new Vector3(6, 1, -17.5f);
 		wall.size = new Vector3(2, 2, 0.2f);
 		dream.dreamWallsToRemove = new[] { wall.gameObject };
+		dream.loadLevelOnEnd = index == 11;
 		TriggerUnlockScrapbook scrapbook = StoryTrigger<TriggerUnlockScrapbook>("TriggerUnlockScrapbook", root, 408, 9, -12.5f);
 		scrapbook.unlockScrapbookPage = 0;
 		scrapbook.unlockScrapbookObject = 3;
