@@ -36,18 +36,21 @@ namespace GooglePlayGames
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			progressReports.Add(new KeyValuePair<string, double>(achievementID, progress));
+			if (DebugLogEnabled) Debug.Log("[Play Games] achievement " + achievementID + " reported at " + progress + "%");
 			callback(authenticated);
 		}
 
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
 		{
 			increments.Add(new KeyValuePair<string, int>(achievementID, steps));
+			if (DebugLogEnabled) Debug.Log("[Play Games] achievement " + achievementID + " incremented by " + steps);
 			callback(authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			scoreReports.Add(new KeyValuePair<string, long>(board, score));
+			if (DebugLogEnabled) Debug.Log("[Play Games] score " + score + " reported to " + board);
 			callback(authenticated);
 		}
 
