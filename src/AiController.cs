@@ -60,13 +60,12 @@ public class AiController : MonoBehaviour
         if(pathCooldown <= 0)
         {
             int next = -1;
-            // Picks a point other than the current one; with a single path point this loop never
-            // ends.
+            // Picks a point other than the current one, when the route has another to pick.
             do
             {
                 next = Random.Range(0, pathPoints.Length);
             }
-            while (next == currentPathPoint);
+            while (next == currentPathPoint && pathPoints.Length > 1);
             wailer.anim.SetBool("Walking", true);
             currentPathPoint = next;
             awaitingReset = false;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -69,6 +71,26 @@ public class WailerTests : GameTest
 		Host.Wait(0.1f);
 		Assert.Equal(4.6f, Wailer.agent.speed);
 		Assert.Equal(Player.transform.position, Wailer.agent.destination);
+	}
+
+	[Fact]
+	public async Task UnseenItPausesAtAPathPointThenWalksToAnotherOrWaitsAtItsOnlyOne()
+	{
+		Start(13);
+		Host.Wait(3);
+		Place(25, 25);
+		AiController.ai.currentPathPoint = 0;
+		Wake(-15, -15);
+		Host.Wait(3);
+		Assert.Equal(0, AiController.ai.currentPathPoint);
+		Host.Wait(2.2f);
+		Assert.NotEqual(0, AiController.ai.currentPathPoint);
+
+		AiController.ai.pathPoints = new[] { AiController.ai.pathPoints[0] };
+		AiController.ai.currentPathPoint = 0;
+		await Task.Run(() => Host.Wait(12)).WaitAsync(TimeSpan.FromSeconds(30));
+		Assert.Equal(new Vector3(-15, 0, -15), Wailer.agent.destination);
+		Assert.Empty(Engine.exceptions);
 	}
 
 	[Fact]
