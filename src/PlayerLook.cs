@@ -114,16 +114,15 @@ public class PlayerLook : MonoBehaviour {
         {
           if (Input.GetTouch(i).fingerId != PlayerController.main.playerMoveComponent.movementTouch)
                 {
-                    // With no movement touch this passes the loop index, otherwise it passes the
-                    // fingerId. UseLookJoystick treats its first argument as a GetTouch index in
-                    // both cases.
+                    // UseLookJoystick treats its first argument as a GetTouch index, so both cases
+                    // pass the loop index.
                     if (PlayerController.main.playerMoveComponent.movementTouch == -1)
                     {
                         UseLookJoystick(i, i);
                     }
                     else
                     {
-                        UseLookJoystick(Input.GetTouch(i).fingerId, i);
+                        UseLookJoystick(i, i);
                     }
                     break;
                 }
@@ -151,14 +150,10 @@ public class PlayerLook : MonoBehaviour {
                 FirstPoint = SecondPoint;
             }
 
-            // A swipe across the full screen width adds 180, or 90 for the full height, before
-            // sensitivity. The running speed is then multiplied by sensitivity each move event,
-            // not just the new delta.
-            lookAccellX += xAngleTemp + (SecondPoint.x - FirstPoint.x) * 180 / Screen.width;
-            lookAccellY += yAngleTemp + (SecondPoint.y - FirstPoint.y) * 90 / Screen.height;
-
-            lookAccellX *= GameSettings.main.settingSensitivity;
-            lookAccellY *= GameSettings.main.settingSensitivity;
+            // A swipe across the full screen width adds 180, or 90 for the full height, times the
+            // sensitivity. Only the new delta is scaled, not the running speed.
+            lookAccellX += (xAngleTemp + (SecondPoint.x - FirstPoint.x) * 180 / Screen.width) * GameSettings.main.settingSensitivity;
+            lookAccellY += (yAngleTemp + (SecondPoint.y - FirstPoint.y) * 90 / Screen.height) * GameSettings.main.settingSensitivity;
 
             FirstPoint = SecondPoint;
             // This accumulates the sum of the two equal points, effectively twice the touch's
@@ -178,6 +173,7 @@ public class PlayerLook : MonoBehaviour {
 
             FirstPoint = Vector3.zero;
             SecondPoint = Vector3.zero;
+            highestDist = 0;
         }
     }
     

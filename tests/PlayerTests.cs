@@ -127,6 +127,20 @@ public class PlayerTests : GameTest
 		Assert.Equal(glided, Player.transform.eulerAngles.y, 0);
 		Host.Walk(0, 1, 1);
 		Assert.True(Player.transform.position.x > 2);
+
+		// A swipe by a second finger while the joystick's finger is held turns the view as well.
+		float before = Player.playerLookComponent.rotX;
+		Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(300, 270), phase = TouchPhase.Began });
+		Host.Wait(0.02f);
+		for (int i = 0; i <= 5; i++)
+		{
+			Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(300, 370), phase = TouchPhase.Moved },
+				new Touch { fingerId = 2, position = new Vector2(1440 + 60 * i, 540), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
+			Host.Wait(0.02f);
+		}
+		Input.SetTouches();
+		Host.Wait(1);
+		Assert.True(Player.playerLookComponent.rotX > before + 20);
 		Assert.Empty(Engine.exceptions);
 	}
 
@@ -150,7 +164,13 @@ public class PlayerTests : GameTest
 		Host.Press("Settings", "UpdateValue_Sensitivity", "0.4");
 		Host.Swipe(300, 0);
 		Host.Wait(1);
-		Assert.InRange(Player.transform.eulerAngles.y, 5, turnAtDefault / 2);
+		Assert.InRange(Player.transform.eulerAngles.y, turnAtDefault * 0.4f, turnAtDefault * 0.6f);
+		Place(0, 0);
+		Host.Wait(0.1f);
+		Host.Press("Settings", "UpdateValue_Sensitivity", "1.6");
+		Host.Swipe(300, 0);
+		Host.Wait(1);
+		Assert.InRange(Player.playerLookComponent.rotX, turnAtDefault * 1.5f, turnAtDefault * 2.5f);
 
 		Player.CameraShake(5, 0.3f);
 		float most = 0;
