@@ -15,7 +15,7 @@ public class HangingLight : Interactive
     //Base Renderer
     public Renderer baseRenderer;
 
-    void Start()
+    public override void PostStart()
     {
         if (baseRenderer)
         {

@@ -392,7 +392,7 @@ public class UiController : MonoBehaviour
 		{
 			AudioController.main.PlaySoundOnChannel(Inventory.main.items[index].interactSound, AudioController.Channel.Ui);
 			uiInventoryButtonUse.SetActive(true);
-			uiInventoryButtonDrop.SetActive(false);
+			uiInventoryButtonDrop.SetActive(true);
 			Inventory.main.SelectItem(index);
 			// Hides any inventory prompt still showing on the next frame.
 			uiInventoryPromptDisplayTime = 0;

@@ -75,6 +75,7 @@ public class ItemTests : GameTest
 		Assert.Equal("Old Key", Slots[1]);
 
 		Host.Press("UI", "ItemButtonClicked", "2");
+		Assert.NotNull(Host.Find("ButtonDrop"));
 		Host.Press("UI", "InventoryDropItem");
 		Assert.Equal(Player.transform.position - Vector3.up, Host.Find("Effigy").transform.position);
 		Assert.Null(Slots[2]);

@@ -172,6 +172,17 @@ public class WorldTests : GameTest
 		Assert.Equal("lamp_off", Host.Find("HangingLight").GetComponent<MeshRenderer>().material.name);
 		Use("HangingLight", 90);
 		Assert.True(bulb.enabled);
+
+		// A lamp whose sound and glow are left for its start to find still sounds and glows.
+		Transform hanging = Host.Find("HangingLight").transform;
+		HangingLight lamp = Object.Instantiate(hanging.GetComponent<HangingLight>(), hanging.position, hanging.rotation);
+		lamp.audioSource = null;
+		lamp.baseMaterial = null;
+		Host.Wait(0.1f);
+		Assert.Equal(1, lamp.GetComponent<MeshRenderer>().material.GetFloat("_HighlightGlow"));
+		int played = lamp.GetComponent<AudioSource>().played.Count;
+		lamp.Interact();
+		Assert.Equal(played + 1, lamp.GetComponent<AudioSource>().played.Count);
 		Assert.Empty(Engine.exceptions);
 	}
 
