@@ -55,10 +55,9 @@ public class HudUseItem : MonoBehaviour
 		// spawn powerup if needed. particle fx will destroy itslf
 		if(spawnPowerup)
 		{
-			Transform t = (Transform) Instantiate(spawnPowerup, Vector3.zero, Quaternion.identity);
+			Transform t = (Transform) Instantiate(spawnPowerup, PlayerController.main.transform.position, Quaternion.identity);
 			t.GetComponent<Powerup>().ActivatePowerup();
-			// Setting the parent keeps the world-origin spawn position rather than placing it
-			// relative to the player.
+			// Spawned at the player, so the parent keeps it there as the player moves.
 			t.parent = PlayerController.main.transform;
 		}
 	}

@@ -149,6 +149,7 @@ public class ItemTests : GameTest
 		Assert.Null(Host.Find("TimerAdrenaline"));
 		Host.Wait(0.6f);
 		Assert.True(Player.powerupAdrenalineActive);
+		Assert.Equal(Player.transform.position, GameObject.FindGameObjectsWithTag("Powerup")[0].transform.position);
 		Assert.Equal("10", UiController.ui.uiVitals.textAdrenaline.text);
 
 		Host.Wait(1.5f);
