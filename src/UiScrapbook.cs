@@ -196,7 +196,14 @@ public class UiScrapbook : MonoBehaviour
         uiLetterPanel.SetActive(false);
         uiLetterImage.sprite = null;
 
-        // Returning here also leaves useCallback uncalled and still held.
+        // ReadLetter converts to bool as a Unity object, so a destroyed callback is skipped.
+        // Clearing it makes it fire only once.
+        if (useCallback)
+        {
+            useCallback.EndReadingLetter();
+            useCallback = null;
+        }
+
         if(queuedScrapbookAdditionPage == -1)
         {
             // do not attempt to add a scrapbook entry, skip
@@ -205,13 +212,6 @@ public class UiScrapbook : MonoBehaviour
 
         // if this is a new thing it pops up, otherwise no
         bool wasAlready = false;
-        // ReadLetter converts to bool as a Unity object, so a destroyed callback is skipped.
-        // Clearing it makes it fire only once.
-        if (useCallback)
-        {
-            useCallback.EndReadingLetter();
-            useCallback = null;
-        }
 
         // Uses the same mapping as TriggerUnlockScrapbook, where 0 to 7 pick Page1 to Page8. Other
         // values write nothing but still show the popup.

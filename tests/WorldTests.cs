@@ -396,6 +396,14 @@ public class WorldTests : GameTest
 		ReEnter();
 		Assert.Null(Host.Find("Letter"));
 		Assert.NotNull(Host.Find("Note"));
+
+		// A letter bound to no entry ends through the letter too: a tap in its cooldown doesn't reopen it.
+		Host.Find("Note").GetComponent<ReadLetter>().unlockScrapbookPage = -1;
+		Use("Note", 90);
+		Host.Press("Scrapbook", "EndReadingLetter");
+		Host.Wait(0.25f);
+		Host.Tap("Note");
+		Assert.Null(Host.Find("LetterPanel"));
 		Assert.Empty(Engine.exceptions);
 	}
 
