@@ -10,10 +10,12 @@ public class UiFadeOutTimed : MonoBehaviour
     public float fadeOutTime = 5f;
 
     /// <summary>
-    /// Runs again on every enable, so reactivating the object replays the wait and fade.
+    /// Runs again on every enable, so reactivating the object shows it again and replays the wait
+    /// and fade.
     /// </summary>
     private void OnEnable()
     {
+        element.CrossFadeAlpha(1f, 0f, true);
         StartCoroutine(FadeAway());
     }    
 

@@ -30,8 +30,12 @@ public class PresentationTests : GameTest
 		Assert.Contains("PagesCollected: PAGES: 0/8", screen);
 		Assert.Contains("PagesHintText: FIND THE 8 PAGES", screen);
 		Assert.DoesNotContain("FortuneAmount", screen);
+		Image hint = Host.Find("PagesHint").GetComponent<Image>();
 		Host.Wait(8);
 		Assert.Null(Host.Find("PagesHint"));
+		hint.gameObject.SetActive(true);
+		Assert.Equal(1, hint.crossFadeAlpha);
+		hint.gameObject.SetActive(false);
 
 		Host.Walk(0, 1, 2.75f);
 		Host.Walk(1, 0, 6.1f);
