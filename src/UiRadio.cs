@@ -87,9 +87,9 @@ public class UiRadio : MonoBehaviour
 
 	IEnumerator RadioTalk(DialogueChunk chunk)
 	{
-		// Waits one frame so an interrupted coroutine can see the flag and clear it before this
-		// talk starts.
-		yield return null;
+		// Waits at least one frame, and until an interrupted coroutine has seen the flag and cleared
+		// it, before this talk starts.
+		do { yield return null; } while (radioIgnoreCalled);
 		yield return new WaitForSeconds(chunk.startDelayBeforeSwitchOn);
 
 		// No radio sounds in the tutorial
@@ -127,7 +127,6 @@ public class UiRadio : MonoBehaviour
 		if (!radioIgnoreCalled)
 		{
 			yield return new WaitForSeconds(chunk.endDelay);
-			radioInUse = false;
 			textDialogueDisplay.gameObject.SetActive(false);
 			textShadow.SetActive(false);
 
@@ -138,6 +137,12 @@ public class UiRadio : MonoBehaviour
 			}
 
 			yield return new WaitForSeconds(0.2f);
+		}
+		// A talk asked for during the ending interrupts it too, so this one's callback is not
+		// given to the new talk.
+		if (!radioIgnoreCalled)
+		{
+			radioInUse = false;
 			// The volume is dropped 0.2 seconds after the switch-off clip starts.
 			radioSource.volume = 0;
             if (useCallback)

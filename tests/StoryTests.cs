@@ -366,6 +366,34 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
+	public void ATalkAskedForInTheOldOnesEndingPlaysWholeAndRewardsOnlyAtItsOwnEnd()
+	{
+		Begin(1);
+		UiRadio radio = UiController.ui.uiRadio;
+		TriggerRadioTalk first = Host.Find("TriggerRadioTalk").GetComponent<TriggerRadioTalk>();
+		TriggerRadioTalk second = new GameObject("SecondTalk").AddComponent<TriggerRadioTalk>();
+		second.unlockScrapbookPage = 0;
+		second.unlockScrapbookObject = 3;
+		int[] page = SaveState.main.coreGameData.scrapbookUnlockedPage1;
+		// Asked for in the old talk's end delay, then in its last 0.2 s.
+		foreach (float askedAt in new[] { 6.75f, 7.12f })
+		{
+			page[2] = page[3] = 0;
+			radio.Talk(5, first);
+			Host.Wait(askedAt);
+			radio.Talk(0, second);
+			Assert.Equal(1, page[2]);
+			Host.Wait(1.2f);
+			Assert.Contains("RadioText: Radio 0: first line.", Host.Show());
+			Assert.Equal(0, page[3]);
+			Host.Wait(7);
+			Assert.False(Shown("RadioText"));
+			Assert.Equal(1, page[3]);
+		}
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
 	public void TheFirstChatPlaysInLevelTwoAndTheTutorialRadioIsSilent()
 	{
 		Start(2);
