@@ -17,12 +17,13 @@ public class CutsceneIntro : MonoBehaviour
 	}
 
 	/// <summary>
-	/// startClip is set up front. After 15 s, endClip replaces it and plays as the gate opens.
+	/// startClip plays up front. After 15 s, endClip replaces it and plays as the gate opens.
 	/// </summary>
 	IEnumerator Sequence()
 	{
 		// lie down
 		source.clip = startClip;
+		source.Play();
 
 		// audio
 		yield return new WaitForSeconds(15f);

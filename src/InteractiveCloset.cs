@@ -184,9 +184,9 @@ public class InteractiveCloset : Interactive
 				PlayerController.main.cameraTransform.position, cameraTransform.position, 15f * Time.deltaTime);
 
 			PlayerController.main.cameraTransform.eulerAngles = new Vector3(
-				Mathf.LerpAngle(cameraTransform.eulerAngles.x, cameraTransform.eulerAngles.x, 15f * Time.deltaTime),
-				Mathf.LerpAngle(cameraTransform.eulerAngles.y, cameraTransform.eulerAngles.y, 15f * Time.deltaTime),
-				Mathf.LerpAngle(cameraTransform.eulerAngles.z, cameraTransform.eulerAngles.z, 15f * Time.deltaTime)
+				Mathf.LerpAngle(PlayerController.main.cameraTransform.eulerAngles.x, cameraTransform.eulerAngles.x, 15f * Time.deltaTime),
+				Mathf.LerpAngle(PlayerController.main.cameraTransform.eulerAngles.y, cameraTransform.eulerAngles.y, 15f * Time.deltaTime),
+				Mathf.LerpAngle(PlayerController.main.cameraTransform.eulerAngles.z, cameraTransform.eulerAngles.z, 15f * Time.deltaTime)
 			);
         }
     }

@@ -77,8 +77,8 @@ public class ReportMenu : MonoBehaviour {
 
     IEnumerator DisplayEarnings ()
     {
-        // ConsumeScore is called once here; without a ScoreController the score is 0, but
-        // SortReportScore still uses ScoreController.main.
+        // ConsumeScore is called once here; without a ScoreController the score is 0, and
+        // SortReportScore takes the base mode.
         int theScoreIs = (ScoreController.main == null) ? 0 : ScoreController.main.ConsumeScore();
         // Must run before the isPages checks below, because it is what sets isPages and
         // reportIndex.
@@ -203,7 +203,7 @@ public class ReportMenu : MonoBehaviour {
     {
         int testScore = getNewScore;
         int scoreIs = 0;
-        reportIndex = ScoreController.main.ConsumeGameModeIndex();
+        reportIndex = (ScoreController.main == null) ? 0 : ScoreController.main.ConsumeGameModeIndex();
         isPages = (reportIndex > 0);
         if (reportIndex == 0)
         {

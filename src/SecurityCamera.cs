@@ -68,7 +68,7 @@ public class SecurityCamera : Interactive
     }
 
     /// <summary>
-    /// Fades the volume to 0, then puts it back to 0.25 right away.
+    /// Fades the volume to 0, where it stays.
     /// </summary>
     IEnumerator FadeOffSound()
     {
@@ -79,7 +79,7 @@ public class SecurityCamera : Interactive
             audioSource.volume = Mathf.Lerp(0.25f, 0, t);
             yield return null;
         }
-        audioSource.volume = 0.25f;
+        audioSource.volume = 0;
     }
 
     public void UseCamera()

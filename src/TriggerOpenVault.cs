@@ -71,13 +71,13 @@ public class TriggerOpenVault : Trigger
 
 		timeTick = 0;
 		movementSound.Play();
-		// Closing runs slower than opening, 4 seconds instead of 2.5, and always happens whether
-		// or not Lock was called.
+		// Closing runs slower than opening, 4 seconds instead of 2.5, turning back the same angle,
+		// and always happens whether or not Lock was called.
 		while (timeTick < 1)
 		{
 			float mod = movementCurve.Evaluate(timeTick);
 			mainDoor.localPosition = Vector3.Lerp(targetPos, Vector3.zero, mod);
-			mainDoor.Rotate(Vector3.up * -50 * Time.deltaTime);
+			mainDoor.Rotate(Vector3.up * -50 * 2.5f / 4 * Time.deltaTime);
 			timeTick += Time.deltaTime / 4;
 			yield return null;
 		}

@@ -64,7 +64,7 @@ public class Wailer : MonoBehaviour
 
         // The flicker runs while the effigy freeze is on; the else branch turns the renderer back
         // on once it ends.
-        if(frozenByEffigy && !frozenFxPlaying)
+        if(frozenByEffigy)
         {
             FrozenFx();
         }

@@ -177,7 +177,7 @@ public class PresentationTests : GameTest
 		Assert.NotNull(Host.Find("Gate"));
 		Host.Wait(0.6f);
 		Assert.Null(Host.Find("Gate"));
-		Assert.Equal("intro_gate", Audio("IntroAudio").played.Single().name);
+		Assert.Equal(new[] { "intro_lying", "intro_gate" }, Audio("IntroAudio").played.Select(c => c.name));
 		Assert.Single(Audio("GateAudio").played);
 		Assert.Empty(Audio("GetUpAudio").played);
 		Host.Wait(5.8f);
