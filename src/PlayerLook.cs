@@ -114,16 +114,9 @@ public class PlayerLook : MonoBehaviour {
         {
           if (Input.GetTouch(i).fingerId != PlayerController.main.playerMoveComponent.movementTouch)
                 {
-                    // UseLookJoystick treats its first argument as a GetTouch index, so both cases
-                    // pass the loop index.
-                    if (PlayerController.main.playerMoveComponent.movementTouch == -1)
-                    {
-                        UseLookJoystick(i, i);
-                    }
-                    else
-                    {
-                        UseLookJoystick(i, i);
-                    }
+                    // UseLookJoystick treats its first argument as a GetTouch index, so it gets the
+                    // loop index whether or not a movement touch is held.
+                    UseLookJoystick(i, i);
                     break;
                 }
 
