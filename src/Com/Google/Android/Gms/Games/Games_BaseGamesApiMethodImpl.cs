@@ -1,7 +1,6 @@
 using Com.Google.Android.Gms.Common.Api;
 using Google.Developers;
 using System;
-using System.Runtime.CompilerServices;
 
 namespace Com.Google.Android.Gms.Games
 {
@@ -22,11 +21,11 @@ namespace Com.Google.Android.Gms.Games
 		/// <summary>
 		/// Creates a new Java instance, passing the client to its constructor.
 		/// </summary>
-		public Games_BaseGamesApiMethodImpl(GoogleApiClient arg_GoogleApiClient_1) : base()
+		public Games_BaseGamesApiMethodImpl(GoogleApiClient client) : base()
 		{
-			CreateInstance("com/google/android/gms/games/Games$BaseGamesApiMethodImpl", new object[]
+			CreateInstance(CLASS_NAME, new object[]
 			{
-				arg_GoogleApiClient_1
+				client
 			});
 		}
 	}
