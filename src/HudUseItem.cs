@@ -55,7 +55,7 @@ public class HudUseItem : MonoBehaviour
 		// spawn powerup if needed. particle fx will destroy itslf
 		if(spawnPowerup)
 		{
-			Transform t = (Transform) Instantiate(spawnPowerup, PlayerController.main.transform.position, Quaternion.identity);
+			Transform t = Instantiate(spawnPowerup, PlayerController.main.transform.position, Quaternion.identity);
 			t.GetComponent<Powerup>().ActivatePowerup();
 			// Spawned at the player, so the parent keeps it there as the player moves.
 			t.parent = PlayerController.main.transform;

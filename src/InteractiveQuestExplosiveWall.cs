@@ -22,11 +22,11 @@ public class InteractiveQuestExplosiveWall : Interactive
 		base.Interact();
 
 		// check inv items
-		bool warnHasDyno = Inventory.main.TryFindItem("Dynamite") ? true : false;
-		bool warnHasLighter = Inventory.main.TryFindItem("Lighter") ? true : false;
+		bool hasDynamite = Inventory.main.TryFindItem("Dynamite");
+		bool hasLighter = Inventory.main.TryFindItem("Lighter");
 
 		// complex messaging
-		if((warnHasLighter && !warnHasDyno) || (!warnHasLighter && !warnHasDyno))
+		if((hasLighter && !hasDynamite) || (!hasLighter && !hasDynamite))
 		{
 			// Only the failure prompts re-arm the wall; after planting it stays used.
 			UiController.ui.DisplayGenericPrompt("I need something to break this...", 2.5f);
@@ -35,7 +35,7 @@ public class InteractiveQuestExplosiveWall : Interactive
 		}
 
 		// complex messaging
-		if(warnHasDyno && !warnHasLighter)
+		if(hasDynamite && !hasLighter)
 		{
 			// Past the first check dynamite is held, so this only catches a missing lighter.
 			UiController.ui.DisplayGenericPrompt("I need a lighter...", 2.5f);
@@ -44,7 +44,7 @@ public class InteractiveQuestExplosiveWall : Interactive
 		}
 
 		// go ahead
-		if(warnHasDyno && warnHasLighter)
+		if(hasDynamite && hasLighter)
 		{
 			// play sound
 			audioSource.PlayOneShot(soundWick);

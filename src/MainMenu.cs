@@ -336,7 +336,7 @@ public class MainMenu : MonoBehaviour
             secondsString = "0" + Mathf.RoundToInt(seconds).ToString();
         }
 
-        pagesBestTime.text = minutesString.ToString() + ":" + secondsString.ToString();
+        pagesBestTime.text = minutesString + ":" + secondsString;
 
     }
 

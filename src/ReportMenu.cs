@@ -52,27 +52,27 @@ public class ReportMenu : MonoBehaviour {
     /// </summary>
     string GetTimedNumber(int t)
     {
-        float d;
-        float m;
+        float minutes;
+        float seconds;
         // t / 60 is integer division, so Floor sees a value that is already whole.
-        d = Mathf.Floor(t / 60);
-        m = Mathf.RoundToInt(t % 60);
+        minutes = Mathf.Floor(t / 60);
+        seconds = Mathf.RoundToInt(t % 60);
 
-        string dString;
-        string mString;
-        dString = Mathf.RoundToInt(d).ToString();
-        mString = Mathf.RoundToInt(m).ToString();
+        string minutesString;
+        string secondsString;
+        minutesString = Mathf.RoundToInt(minutes).ToString();
+        secondsString = Mathf.RoundToInt(seconds).ToString();
 
-        if (d < 10)
+        if (minutes < 10)
         {
-            dString = "0" + d.ToString();
+            minutesString = "0" + minutes.ToString();
         }
 
-        if (m < 10)
+        if (seconds < 10)
         {
-            mString = "0" + (Mathf.RoundToInt(m).ToString());
+            secondsString = "0" + (Mathf.RoundToInt(seconds).ToString());
         }
-        return dString.ToString() + ":" + mString.ToString();
+        return minutesString + ":" + secondsString;
     }
 
     IEnumerator DisplayEarnings ()
@@ -199,9 +199,8 @@ public class ReportMenu : MonoBehaviour {
     /// Returns the best score for the current mode and saves it when the new score beats it.
     /// ConsumeGameModeIndex is called here, so this must run only once per report.
     /// </summary>
-    public int SortReportScore(int getNewScore)
+    public int SortReportScore(int newScore)
     {
-        int testScore = getNewScore;
         int scoreIs = 0;
         reportIndex = (ScoreController.main == null) ? 0 : ScoreController.main.ConsumeGameModeIndex();
         isPages = (reportIndex > 0);
@@ -209,10 +208,10 @@ public class ReportMenu : MonoBehaviour {
         {
             scoreIs = SaveStateLight.main.coreGameLightData.topScore_base;
 
-            if (testScore > scoreIs)
+            if (newScore > scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_base = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_base = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
@@ -224,10 +223,10 @@ public class ReportMenu : MonoBehaviour {
             // of 0 is saved as 0 and reads as no record next time.
             scoreIs = (scoreIs == 0) ? 999999 : scoreIs;
 
-            if (testScore < scoreIs)
+            if (newScore < scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_pages01 = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_pages01 = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
@@ -237,10 +236,10 @@ public class ReportMenu : MonoBehaviour {
             scoreIs = SaveStateLight.main.coreGameLightData.topScore_pages02;
             scoreIs = (scoreIs == 0) ? 999999 : scoreIs;
 
-            if (testScore < scoreIs)
+            if (newScore < scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_pages02 = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_pages02 = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
@@ -250,10 +249,10 @@ public class ReportMenu : MonoBehaviour {
             scoreIs = SaveStateLight.main.coreGameLightData.topScore_pages03;
             scoreIs = (scoreIs == 0) ? 999999 : scoreIs;
 
-            if (testScore < scoreIs)
+            if (newScore < scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_pages03 = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_pages03 = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
@@ -263,10 +262,10 @@ public class ReportMenu : MonoBehaviour {
             scoreIs = SaveStateLight.main.coreGameLightData.topScore_pages04;
             scoreIs = (scoreIs == 0) ? 999999 : scoreIs;
 
-            if (testScore < scoreIs)
+            if (newScore < scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_pages04 = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_pages04 = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
@@ -276,10 +275,10 @@ public class ReportMenu : MonoBehaviour {
             scoreIs = SaveStateLight.main.coreGameLightData.topScore_pages05;
             scoreIs = (scoreIs == 0) ? 999999 : scoreIs;
 
-            if (testScore < scoreIs)
+            if (newScore < scoreIs)
             {
-                scoreIs = testScore;
-                SaveStateLight.main.coreGameLightData.topScore_pages05 = testScore;
+                scoreIs = newScore;
+                SaveStateLight.main.coreGameLightData.topScore_pages05 = newScore;
                 SaveStateLight.main.SaveGame();
             }
         }
