@@ -106,7 +106,6 @@ public class PlayerMove : MonoBehaviour {
             return false;
 
         RaycastHit hit;
-        hit = new RaycastHit();
         if (Physics.Raycast(PlayerController.main.playerLookComponent.rotateTransX.position, PlayerController.main.playerLookComponent.rotateTransX.forward, out hit, 1.0f))
         {
             return false;
@@ -123,9 +122,7 @@ public class PlayerMove : MonoBehaviour {
         useSpeed = PlayerController.main.powerupAdrenalineActive ? 6.5f : useSpeed;
 
         Vector3 moveVec = ((transform.forward * velocity.y) + (transform.right * velocity.x)) * currentAirControl * useSpeed * Time.deltaTime;
-        Vector3 resultMoveVelocity = new Vector3(moveVec.x, move.y, moveVec.z);
-
-        return resultMoveVelocity;
+        return new Vector3(moveVec.x, move.y, moveVec.z);
     }
     
     

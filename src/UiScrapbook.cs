@@ -303,7 +303,7 @@ public class UiScrapbook : MonoBehaviour
 
         float t = 0f;
 
-        while (t < 1d)
+        while (t < 1f)
         {
             im.color = new Color(1f, 1f, 1f, 1f - t);
             t += Time.deltaTime;
