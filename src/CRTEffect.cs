@@ -13,7 +13,7 @@ public class CRTEffect : MonoBehaviour
     {
         Graphics.Blit(source, destination, material);
 
-        float flickerOn = Random.Range(0.0f, 100.0f);
+        float flickerRoll = Random.Range(0.0f, 100.0f);
         if (GameSettings.main)
         {
             material.SetFloat("_Gamma", GameSettings.main.settingBrightness);
@@ -22,7 +22,7 @@ public class CRTEffect : MonoBehaviour
         {
             // Horror noise is shown only while the wailer is being looked at, and even then about
             // 30% of frames are skipped at random, which makes it flicker.
-            if(AiController.ai.wailer.isBeenLookedAt == false || flickerOn < 30.0f)
+            if(AiController.ai.wailer.isBeenLookedAt == false || flickerRoll < 30.0f)
             {
                 material.SetFloat("_HorrorBlend", 0);
             } else

@@ -27,8 +27,8 @@ public class CameraRenderPostProcess : MonoBehaviour
 			Graphics.Blit(source, destination, dreamMaterial);
 
 			// While the wailer is watched, about 70% of frames get a random horror blend.
-			float t = Random.Range(0f, 100f);
-			if (AiController.ai.wailer.isBeenLookedAt == true && t >= 30f)
+			float flickerRoll = Random.Range(0f, 100f);
+			if (AiController.ai.wailer.isBeenLookedAt == true && flickerRoll >= 30f)
 				dreamMaterial.SetFloat("_HorrorBlend", Random.Range(0f, 1f));
 			else
 				dreamMaterial.SetFloat("_HorrorBlend", 0f);

@@ -35,20 +35,20 @@ public class DrawerSwing : Interactive
     {
         float t = 0;
 
-        Vector3 startPos = transform.localEulerAngles;
-        Vector3 targetPos = isOpen ? closedAmount : openAmount;
+        Vector3 startRot = transform.localEulerAngles;
+        Vector3 targetRot = isOpen ? closedAmount : openAmount;
 
         while (t < 1)
         {
             // LerpAngle on each axis takes the short way around when an angle wraps past 360.
-            transform.localEulerAngles = new Vector3(Mathf.LerpAngle(startPos.x, targetPos.x, t), Mathf.LerpAngle(startPos.y, targetPos.y, t), Mathf.LerpAngle(startPos.z, targetPos.z, t));
+            transform.localEulerAngles = new Vector3(Mathf.LerpAngle(startRot.x, targetRot.x, t), Mathf.LerpAngle(startRot.y, targetRot.y, t), Mathf.LerpAngle(startRot.z, targetRot.z, t));
 
             t += Time.deltaTime / 0.25f;
             yield return null;
         }
 
         // Snaps to the exact target because the loop ends before t reaches 1.
-        transform.localEulerAngles = targetPos;
+        transform.localEulerAngles = targetRot;
         isOpen = !isOpen;
 
         //Toggle Items on New State

@@ -42,14 +42,14 @@ public class GameMode : MonoBehaviour
 	}
 
 	/// <summary>
-	/// t becomes the current score for this mode. Scene 20 loads about 8 s after this call.
+	/// The given score becomes the current score for this mode. Scene 20 loads about 8 s after this call.
 	/// </summary>
-	public void EndPagesGame(int t)
+	public void EndPagesGame(int score)
 	{
 		AudioController.main.StingMusicOff();
 
 		// store score and game type into scorecontroller
-		ScoreController.main.currentScore = t;
+		ScoreController.main.currentScore = score;
 		ScoreController.main.currentGameModeIndex = pagesLevelIndex;
 
 		// achivement

@@ -287,12 +287,12 @@ public class MainMenu : MonoBehaviour
     /// Scores are whole seconds; 0 means no time recorded and shows NOT SET. Levels outside 1 to 5
     /// also give 0.
     /// </summary>
-    public void PagesSetLevel(int index)
+    public void PagesSetLevel(int level)
     {
-        currentPagesLevel = index;
+        currentPagesLevel = level;
 
         int score = 0;
-        switch (index)
+        switch (level)
         {
             case 1:
                 score = SaveStateLight.main.coreGameLightData.topScore_pages01;

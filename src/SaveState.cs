@@ -338,15 +338,15 @@ public class SaveState : MonoBehaviour
 
     public void CheckTriggers()
     {
-        GameObject[] allInteractives = GameObject.FindGameObjectsWithTag("Trigger");
-        foreach (GameObject interactiveGO in allInteractives)
+        GameObject[] allTriggers = GameObject.FindGameObjectsWithTag("Trigger");
+        foreach (GameObject triggerGO in allTriggers)
         {
-            Trigger interactive = interactiveGO.GetComponent<Trigger>();
+            Trigger trigger = triggerGO.GetComponent<Trigger>();
             for (int ii = 0; ii < 299; ii++)
             {
-                if (coreGameData.triggersUsed[ii] == interactive.GetComponent<UID>().id)
+                if (coreGameData.triggersUsed[ii] == trigger.GetComponent<UID>().id)
                 {
-                    interactive.DisableTrigger();
+                    trigger.DisableTrigger();
                     break;
                 }
             }

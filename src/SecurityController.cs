@@ -63,10 +63,10 @@ public class SecurityController : MonoBehaviour
     /// </summary>
     public Vector2 GetMapPosition(Vector3 sampleVector)
     {
-        Vector3 centerpoint = mapMarkerUpper.position - mapMarkerLower.position;
-        float mapX = (sampleVector.x - mapMarkerLower.position.x) / centerpoint.x;
-        float mapY = (sampleVector.z - mapMarkerLower.position.z) / centerpoint.z;
-        return new Vector3(mapX, mapY);
+        Vector3 mapSize = mapMarkerUpper.position - mapMarkerLower.position;
+        float mapX = (sampleVector.x - mapMarkerLower.position.x) / mapSize.x;
+        float mapY = (sampleVector.z - mapMarkerLower.position.z) / mapSize.z;
+        return new Vector2(mapX, mapY);
     }
 
 }

@@ -425,9 +425,9 @@ public class UiController : MonoBehaviour
 		uiInventoryItemTitle.text = "";
 		uiInventoryItemDescription.text = "";
 
-		foreach (Image item in inventorySelectionImages)
+		foreach (Image selectionImage in inventorySelectionImages)
 		{
-			item.enabled = false;
+			selectionImage.enabled = false;
 		}
 	}
 
@@ -518,9 +518,9 @@ public class UiController : MonoBehaviour
 
 	#endregion
 
-	public void StorageBoxUsed(InteractiveUseStorageBox c)
+	public void StorageBoxUsed(InteractiveUseStorageBox storageBox)
 	{
-		callbackBox = c;
+		callbackBox = storageBox;
 		ToggleStorageBox();
 	}
 

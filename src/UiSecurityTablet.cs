@@ -43,9 +43,9 @@ public class UiSecurityTablet : MonoBehaviour
     /// Scales a map-space position by 100, offsets it from (100, 100) and flips y. For example,
     /// (0.25, 0.5) becomes (75, 50), then (75, -50).
     /// </summary>
-    Vector2 GetConvertedMapPosition(Vector3 cpos)
+    Vector2 GetConvertedMapPosition(Vector3 worldPosition)
     {
-        var pos = new Vector2(100, 100) - SecurityController.main.GetMapPosition(cpos) * 100;
+        var pos = new Vector2(100, 100) - SecurityController.main.GetMapPosition(worldPosition) * 100;
         pos.y = -pos.y;
         return pos;
     }
@@ -68,9 +68,9 @@ public class UiSecurityTablet : MonoBehaviour
         // count are hidden and their labels cleared.
         for (int i = 0; i < uiCameraButtons.Length; i++)
         {
-            bool hasNewCamera = (i < SecurityController.main.cameras.Length);
-            uiCameraButtons[i].gameObject.SetActive(hasNewCamera);
-            uiCameraNames[i].text = hasNewCamera ? SecurityController.main.cameras[i].cameraName : "";
+            bool hasCamera = (i < SecurityController.main.cameras.Length);
+            uiCameraButtons[i].gameObject.SetActive(hasCamera);
+            uiCameraNames[i].text = hasCamera ? SecurityController.main.cameras[i].cameraName : "";
 
         }
     }
