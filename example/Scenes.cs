@@ -1186,7 +1186,7 @@ public static class Scenes
 
 	static readonly int[] pagesLevels = { 19, 21, 22, 23 };
 
-	/// <summary>A level's part for these jobs, east of the room's middle: the pages in a pages level; else the endgame, the in-game cutscene and, in 13, the intro.</summary>
+	/// <summary>A level's part east of the room's middle: the pages in a pages level; else the endgame, the in-game cutscene and, in 13, the intro.</summary>
 	static void Presentation(int index, GameObject secretLetter)
 	{
 		if (System.Array.IndexOf(pagesLevels, index) >= 0)

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: the main menu (scene 0) and the end-of-run report (scene 20).</summary>
+/// <summary>The main menu (scene 0) and the end-of-run report (scene 20).</summary>
 public class MenuTests : GameTest
 {
 	readonly List<int> loaded = new List<int>();

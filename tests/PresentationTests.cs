@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 29 to 33: pages mode, transitions and sound, cutscenes, render effects and the UID check.</summary>
+/// <summary>Pages mode, transitions and sound, cutscenes, render effects and the UID check.</summary>
 public class PresentationTests : GameTest
 {
 	readonly List<int> loaded = new List<int>();
