@@ -123,7 +123,7 @@ public class PlayerLook : MonoBehaviour {
         }
     }
 
-    float dragDistanceTotal = 0;
+    float dragTotal = 0;
 
     void UseLookJoystick(int touch, int touchIndex )
     {
@@ -152,7 +152,7 @@ public class PlayerLook : MonoBehaviour {
             // This accumulates the sum of the two equal points, effectively twice the touch's
             // screen position per move event, not the swipe length. Any drag with several move
             // events therefore passes the 12000 limit and suppresses the tap.
-            dragDistanceTotal += (FirstPoint+SecondPoint).magnitude;
+            dragTotal += (FirstPoint+SecondPoint).magnitude;
 
         }
         if (Input.GetTouch(touch).phase == TouchPhase.Ended || Input.GetTouch(touch).phase == TouchPhase.Canceled)
@@ -166,7 +166,7 @@ public class PlayerLook : MonoBehaviour {
 
             FirstPoint = Vector3.zero;
             SecondPoint = Vector3.zero;
-            dragDistanceTotal = 0;
+            dragTotal = 0;
         }
     }
     
@@ -196,7 +196,7 @@ public class PlayerLook : MonoBehaviour {
         if (currentInteractCooldown > 0)
             return;
 
-        if (dragDistanceTotal < 12000)
+        if (dragTotal < 12000)
         {
             RaycastHit hit;
 
@@ -219,6 +219,6 @@ public class PlayerLook : MonoBehaviour {
                 }
             }
         }
-        dragDistanceTotal = 0;
+        dragTotal = 0;
     }
 }
