@@ -219,6 +219,5 @@ public class PlayerLook : MonoBehaviour {
                 }
             }
         }
-        dragTotal = 0;
     }
 }
