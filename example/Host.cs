@@ -95,8 +95,12 @@ public static class Host
 		Vector2 pushed = start + new Vector2(x, y) * (joystick ? joystick.radius : 100f);
 		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = start, phase = TouchPhase.Began });
 		Frame();
-		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = pushed, phase = TouchPhase.Moved });
-		Wait(seconds);
+		int frames = (int)Math.Round(seconds * FramesPerSecond);
+		for (int i = 0; i < frames; i++)
+		{
+			Input.SetTouches(new Touch { fingerId = JoystickFinger, position = pushed, phase = i == 0 ? TouchPhase.Moved : TouchPhase.Stationary });
+			Frame();
+		}
 		Input.SetTouches(new Touch { fingerId = JoystickFinger, position = pushed, phase = TouchPhase.Ended });
 		Frame();
 		Input.SetTouches();
